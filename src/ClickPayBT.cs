@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class ClickPayBT : MonoBehaviour
+{
+    public int nAddCoin;
+
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+
+    void OnMouseUp()
+    {
+        IAP_Manager.Instance.BuyOpenIceCream(nAddCoin);
+    }
+}
