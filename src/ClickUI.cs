@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.EventSystems;
 
 public class ClickUI : MonoBehaviour {
 	public G_Signal_Diaper.UI_TYPE eType;

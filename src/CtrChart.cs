@@ -7,6 +7,7 @@ using System;
 public class CtrChart : MonoBehaviour
 {
     protected enum CHART_IMG { TICK = 0, OINTMENT, GROUP_PRESCRIPTION, FACE_HAPPY, FLU, PAD, INDIGESTION, SPAY, BROKEN, BROKEN_SUCESS, FACE_NORMAL , MAX = 11};
+    public static class CHART_TYPE { public const int TMM = (int)CHART_IMG.FLU, PAD_SELECT = (int)CHART_IMG.PAD; }
 
     /// <summary>
     /// Must hold CHART_IMG.MAX (11) entries in enum order; SetSubImg indexes every one.

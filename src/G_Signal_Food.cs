@@ -74,6 +74,18 @@ public class G_Signal_Food {
         FM_FOOD_1,
         FM_FOOD_2,
         FM_FOOD_3,
+        FM_NONE = -1,
+    }
+    // ProcessFood1 items (ClickFood1_Item.nIndex); NORMAL: no powder picked
+    public enum FOOD1_OBJ
+    {
+        NORMAL = -1,
+        YELLOW_MP = 0,
+        BLUE_MP,
+        RED_MP,
+        KETTLE,
+        CAP,
+        BADBABY,
     }
     public enum FOOD_PLAY_UI
     {

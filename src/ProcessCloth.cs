@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using UnityEngine.UI;
-using UnityEngine.SocialPlatforms;
 
 /// <summary>
 /// Dress-up screen: cycles hats and accessories, and runs the buy, coin top-up and payment popups

@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using UnityEngine.UI;
-using UnityEngine.SocialPlatforms;
 
 /// <summary>
 /// Shows bedtime hints: a sprite pulse (AniGuide) or a sliding image (ImgGuide), re-shown 5000 ms

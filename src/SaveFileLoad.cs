@@ -18,6 +18,7 @@ public class SaveFileLoad : MonoBehaviour
             G_SaveCtr.Instance.Save_BabyState();
             G_SaveCtr.Instance.Save_Avatar();
             G_SaveCtr.Instance.Save_CoinData();
+            G_SaveCtr.Instance.Save_BabyColor();
         }
     }
 
