@@ -7,7 +7,7 @@ public class SaveTests : Scene
     [Fact]
     public void FirstStartWritesTheFullSetAndAFreshLoadBringsEachPartBack()
     {
-        Make("SaveFileLoad", null, null, typeof(SaveFileLoad));
+        Make("SaveFileLoad", null, typeof(SaveFileLoad));
         Host.Frame();
         Assert.True(File.Exists("./SaveData/Color.df"));
         Assert.True(G_SaveCtr.Instance.Load());
@@ -39,7 +39,7 @@ public class SaveTests : Scene
     [Fact]
     public void AMissingOrBrokenFileFailsTheLoad()
     {
-        Make("SaveFileLoad", null, null, typeof(SaveFileLoad));
+        Make("SaveFileLoad", null, typeof(SaveFileLoad));
         Host.Frame();
         File.Delete("./SaveData/Avatar.df");
         Assert.False(G_SaveCtr.Instance.Load());

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // The game's singletons are static, so the tests run one at a time.
@@ -30,21 +31,14 @@ public abstract class Scene : IDisposable
         Assert.Empty(Host.Errors);
     }
 
-    // An object under a parent, at a place, with the components given.
-    protected static GameObject Make(string name, GameObject parent = null, Vector3? pos = null, params Type[] types)
+    // A scene root, off until it is wired, as the engine wakes a loaded scene.
+    protected static GameObject SceneRoot()
     {
-        var go = new GameObject(name);
-        foreach (var t in types) go.AddComponent(t);
-        if (parent != null) go.transform.parent = parent.transform;
-        if (pos.HasValue) go.transform.position = pos.Value;
+        var go = new GameObject("Scene");
+        go.SetActive(false);
         return go;
     }
-
-    protected static T Add<T>(string name, GameObject parent = null, Vector3? pos = null) where T : Component
-    {
-        var go = Make(name, parent, pos);
-        return go.GetComponent<T>() ?? go.AddComponent<T>();
-    }
+    protected static GameObject Make(string name, GameObject parent, params Type[] types) { return HomeScene.Make(name, parent, types); }
 
     protected static FieldInfo Field(object o, string name)
     {
@@ -57,6 +51,34 @@ public abstract class Scene : IDisposable
     }
     protected static T Get<T>(object o, string name) { return (T)Field(o, name).GetValue(o); }
     protected static void Set(object o, string name, object value) { Field(o, name).SetValue(o, value); }
+
+    // The baby as every room holds it: head, body, arms, legs, face parts, hat, accessory and the
+    // head-shake animation, whose renderer shows a frame sprite as the animation would.
+    protected static ProcessBaby Baby(GameObject parent = null)
+    {
+        var go = Make("Baby", parent, typeof(BoxCollider2D));
+        go.SetActive(false);
+        var b = go.AddComponent<ProcessBaby>();
+        b.cvs_Head = Make("Head", go, typeof(Canvas), typeof(Image)).GetComponent<Canvas>();
+        b.go_Body = Make("Body", go, typeof(Image));
+        b.cvs_Arm_L = Make("ArmL", go, typeof(Canvas), typeof(Image)).GetComponent<Canvas>();
+        b.cvs_Arm_R = Make("ArmR", go, typeof(Canvas), typeof(Image)).GetComponent<Canvas>();
+        b.go_Leg_L = Make("LegL", go, typeof(Image));
+        b.go_Leg_R = Make("LegR", go, typeof(Image));
+        b.go_Mouse = Make("Mouth", b.cvs_Head.gameObject, typeof(SpriteRenderer));
+        b.go_Eye_L = Make("EyeL", b.cvs_Head.gameObject, typeof(Image));
+        b.go_Eye_R = Make("EyeR", b.cvs_Head.gameObject, typeof(Image));
+        b.go_EyePoint_L = Make("EyePointL", b.go_Eye_L, typeof(Image));
+        b.go_EyePoint_R = Make("EyePointR", b.go_Eye_R, typeof(Image));
+        b.go_EyeLid_L = Make("EyeLidL", b.cvs_Head.gameObject, typeof(Image));
+        b.go_EyeLid_R = Make("EyeLidR", b.cvs_Head.gameObject, typeof(Image));
+        b.go_Hat = Make("Hat", b.cvs_Head.gameObject, typeof(Image));
+        b.go_Acc = Make("Acc", b.cvs_Head.gameObject, typeof(Image));
+        b.Ani_HeadShake = Make("HeadShake", b.cvs_Head.gameObject, typeof(SpriteRenderer), typeof(Animator)).GetComponent<Animator>();
+        b.Ani_HeadShake.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("baby/head_shake/head_shake_0001");
+        go.SetActive(true);
+        return b;
+    }
 
     protected static G_Signal_Data Data { get { return G_Signal_Data.Instance; } }
     protected static G_Signal_Common Common { get { return G_Signal_Common.Instance; } }
