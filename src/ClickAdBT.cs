@@ -17,6 +17,11 @@ public class ClickAdBT : MonoBehaviour
 
     void OnMouseUp()
     {
+        // Unity Ads is the other provider, for when no AdMob ad is loaded.
+        if (false == AdManager.Instance.ShowRewardAD())
+        {
+            UnityAdsManager.Instance.ShowRewardedAd();
+        }
     }
 
 }

@@ -35,6 +35,9 @@ public class G_CtrAdmom
 
 	void ReLoadInterstitialAd()
 	{
+		mInterstitialAd = new InterstitialAd(mInterstitialAd_Key);
+		mInterstitialAd.OnAdClosed += OnAdClosed;
+		mInterstitialAd.LoadAd(new AdRequest.Builder().Build());
 	}
 
 	private void OnAdClosed(object sender, System.EventArgs e)
@@ -47,6 +50,15 @@ public class G_CtrAdmom
 
 	public void ShowAD()
 	{
+		// Start never runs here, so the first call makes the first ad.
+		if (mInterstitialAd == null)
+		{
+			Init();
+		}
+		if (mInterstitialAd.IsLoaded())
+		{
+			mInterstitialAd.Show();
+		}
 	}
 	// DYNAMIC GET SET =====================================================================
 	public static G_CtrAdmom Instance

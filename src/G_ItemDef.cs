@@ -290,7 +290,7 @@ public class G_ItemDef {
 
 
 	/// <summary>
-	/// Weighted pick. Walks the enabled entries, summing their weights until the sum reaches a
+	/// Weighted pick. Walks the enabled entries, summing their weights until the sum passes a
 	/// random value in [0, nTotalRate). A picked fixed item is disabled so it drops only once.
 	/// Returns -1 if no enabled entry is reached.
 	/// </summary>
@@ -303,7 +303,7 @@ public class G_ItemDef {
 			if(refitem[LOOP].bEnable == true)
 			{
 				nResult += refitem[LOOP].nRate;
-				if(nResult >= nRange)
+				if(nResult > nRange)
 				{
 					if(G_Function.Instance.CheckFixItem(refitem[LOOP].eType) == true)
 					{

@@ -90,6 +90,13 @@ public class Process : MonoBehaviour {
 	
 					eStepPage = STEP_PAGE.PAYMENT;
 				}
+				else if (G_Signal_Lotto.Instance.bPopupOpen)
+				{
+					goGameBuy.active = true;
+					OpenPopup();
+
+					eStepPage = STEP_PAGE.POPUP;
+				}
 			}
 			break;
 

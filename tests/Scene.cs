@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -17,13 +18,23 @@ public abstract class Scene : IDisposable
         Host.Clear();
         Host.Errors.Clear();
         Application.nLoadedLevel = -1;
-        foreach (var t in typeof(G_Signal_Data).Assembly.GetTypes())
+        foreach (var t in typeof(G_Signal_Data).Assembly.GetTypes().Concat(typeof(GoogleMobileAds.Api.RewardBasedVideoAd).Assembly.GetTypes()))
         {
             var me = t.GetField("me", BindingFlags.Static | BindingFlags.NonPublic);
             if (me != null && me.FieldType == t) me.SetValue(null, null);
         }
         if (Directory.Exists("./SaveData/")) Directory.Delete("./SaveData/", true);
         Directory.CreateDirectory("./SaveData/");
+    }
+
+    // A full save set, as the home screen leaves it, so that a load reads back what a room saved.
+    protected static void Saved()
+    {
+        G_SaveCtr.Instance.Save_ItemData();
+        G_SaveCtr.Instance.Save_BabyState();
+        G_SaveCtr.Instance.Save_Avatar();
+        G_SaveCtr.Instance.Save_CoinData();
+        G_SaveCtr.Instance.Save_BabyColor();
     }
 
     public virtual void Dispose()

@@ -145,7 +145,8 @@ namespace UnityEngine
 
     public static class Random
     {
-        static readonly System.Random rng = new System.Random();
+        static System.Random rng = new System.Random();
+        public static void InitState(int seed) { rng = new System.Random(seed); }
         // Upper bound excluded.
         public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
         // Bounds in either order.
