@@ -515,6 +515,7 @@ public class ProcessCloth : MonoBehaviour
 					{
 						goPopupViewBox.active = true;
 						eBuyStep = BUY_STEP.VIEWBOX;
+						bReturnViewBox = false;
 					}
 				}
 			}

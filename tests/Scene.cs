@@ -20,8 +20,9 @@ public abstract class Scene : IDisposable
         Application.nLoadedLevel = -1;
         foreach (var t in typeof(G_Signal_Data).Assembly.GetTypes().Concat(typeof(GoogleMobileAds.Api.RewardBasedVideoAd).Assembly.GetTypes()))
         {
-            var me = t.GetField("me", BindingFlags.Static | BindingFlags.NonPublic);
-            if (me != null && me.FieldType == t) me.SetValue(null, null);
+            // The singletons, and the store the purchase manager holds, start anew.
+            foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.NonPublic))
+                if ((f.Name == "me" && f.FieldType == t) || f.Name.StartsWith("m_Store")) f.SetValue(null, null);
         }
         if (Directory.Exists("./SaveData/")) Directory.Delete("./SaveData/", true);
         Directory.CreateDirectory("./SaveData/");
