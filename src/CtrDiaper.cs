@@ -57,8 +57,9 @@ public class CtrDiaper : MonoBehaviour {
 		ImgBack.gameObject.active = false;
 		ImgDiaperDump.gameObject.active = false;
 
-		// Clears any press left from the previous scene so it is not read as a fresh click.
+		// Clears any press or pick left from the previous scene so it is not read as a fresh click.
 		G_Signal_Common.Instance.nMosueState = 0;
+		G_Signal_Common.Instance.nSelectIndex = -1;
 		G_Signal_Common.Instance.nGuideStep = 0;
 	}
 

@@ -341,8 +341,10 @@ public class CtrPillStep : MonoBehaviour {
 				}
 				//▒ы╝г ╝╙▒ЭіІ ╕фё¤╚И ║ЄєіІ╫
 				else {
-					// A NORMAL baby is set back to SLEEPY so that pills can be given again.
-					if(G_Signal_Data.Instance.eBabyState == G_Signal_Data.BABY_STATE.NORMAL) {
+					// A NORMAL baby, or a HAPPY one after a pill (EAT_FOOD3 ends in HAPPY), is set back
+					// to SLEEPY so that pills can be given again.
+					if(G_Signal_Data.Instance.eBabyState == G_Signal_Data.BABY_STATE.NORMAL
+						|| G_Signal_Data.Instance.eBabyState == G_Signal_Data.BABY_STATE.HAPPY) {
 						G_Signal_Data.Instance.eBabyState = G_Signal_Data.BABY_STATE.SLEEPY;
 					}
 				}

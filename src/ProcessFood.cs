@@ -99,7 +99,9 @@ public class ProcessFood : MonoBehaviour
             goSelectBoxFood2.active = false;
             goGameFood3.active = false;
             goScrollFood3.active = true;
-            nBeforeEatLevel = 0;
+            // Opening the menu is no feeding: level and before level match, so only the pick
+            // below counts.
+            nBeforeEatLevel = 1;
 
             // FOOD3 game processing controller - baby, eat level 
             G_Signal_Food.Instance.nFood3_EatLevel = 1;
