@@ -10,6 +10,8 @@ public class DiaperTests : Scene
     CtrPutOnDiaper scPutOn;
     ProcessBaby baby;
     AudioSource BGM;
+    ProcessToilet scToilet;
+    GameObject goRack, goLever;
 
     static Image Img(string name, GameObject parent) { return Make(name, parent, typeof(Image)).GetComponent<Image>(); }
     static Animator Ani(string name, GameObject parent) { return Make(name, parent, typeof(Animator)).GetComponent<Animator>(); }
@@ -67,7 +69,28 @@ public class DiaperTests : Scene
         scProcess.goGroupDiaper = goGroup; scProcess.goGroupWettissue = goGroupW; scProcess.goGroupPutOnDiaper = goGroupP;
         goBin = Make("Bin", scene, typeof(Image), typeof(BoxCollider2D), typeof(CtrBin));
 
-        var goToilet = Make("GameToilet", scene);
+        var goToilet = Make("GameToilet", scene, typeof(AudioSource), typeof(AudioSource));
+        goToilet.SetActive(false);
+        scToilet = goToilet.AddComponent<ProcessToilet>();
+        scToilet.Audio_Fart = goToilet.GetComponents<AudioSource>()[0];
+        scToilet.Audio_ToiletWater = goToilet.GetComponents<AudioSource>()[1];
+        scToilet.ImgDiaper = Img("Diaper", goToilet); scToilet.ImgHand = Img("Hand", goToilet); scToilet.ImgPooPoo = Img("PooPoo", goToilet);
+        scToilet.ImgTissue = Make("Tissue", goToilet, typeof(Image), typeof(BoxCollider2D)).GetComponent<Image>();
+        scToilet.ImgTissue.tag = "Tissue";
+        scToilet.goGroupToilet = Make("GroupToilet", goToilet);
+        scToilet.ImgToilet = Img("Toilet", scToilet.goGroupToilet);
+        goLever = Make("Lever", scToilet.goGroupToilet, typeof(Image), typeof(BoxCollider2D), typeof(ObjectMouseCtr_Index));
+        goLever.GetComponent<ObjectMouseCtr_Index>().nIndex = 5;
+        scToilet.ImgLever = goLever.GetComponent<Image>();
+        scToilet.Ani_Water = Ani("Water", scToilet.goGroupToilet);
+        scToilet.goBaby = baby.gameObject;
+        scToilet.goBabyPoint = Make("BabyPoint", goToilet, typeof(BoxCollider2D), typeof(ObjectMouseCtr));
+        scToilet.goTissueGroup = Make("TissueGroup", goToilet);
+        goRack = Make("Rack", scToilet.goTissueGroup, typeof(Image), typeof(BoxCollider2D));
+        var scRack = goRack.AddComponent<CtrTissueRack>();
+        scRack.ImgRack = goRack.GetComponent<Image>();
+        scRack.AniRack = Ani("AniRack", goRack);
+        goToilet.SetActive(true);
         var goSelect = Make("SelectGame", scene, typeof(AudioSource));
         scSelect = goSelect.AddComponent<SelectGame>();
         scSelect.Audio_Door = goSelect.GetComponent<AudioSource>();
@@ -181,5 +204,84 @@ public class DiaperTests : Scene
         Host.Run(2100);
         Assert.Equal(1, Application.nLoadedLevel);
         Assert.True(GoogleMobileAds.Api.InterstitialAd.nShown > shown);
+    }
+
+    [Fact]
+    public void PottyTrainingRunsToiletRubWipeAndFlushThenGoesHome()
+    {
+        Data.TypeByState = new[] { 0, 0, 11, 0, 0 };
+        Room();
+        Host.Tap(goDoorToilet);
+        Host.Frames(100);
+        Assert.Equal(G_Signal_Diaper.STEP_TOILET.UP_TOILET, G_Signal_Diaper.Instance.eStepT);
+        Assert.False(goRack.GetComponent<BoxCollider2D>().enabled);
+        Host.Drag(scToilet.goBabyPoint, new Vector3(-50, 0), new Vector3(150, 50));
+        Assert.Equal(new Vector3(150, 0), baby.transform.position);
+        Host.Run(2400);
+        Assert.Equal(G_Signal_Diaper.STEP_TOILET.SHIT, G_Signal_Diaper.Instance.eStepT);
+        Assert.Equal(Vector3.zero, scToilet.goGroupToilet.transform.position);
+        Host.Frame();
+        Assert.Equal(G_Signal_Data.BABY_STATE.SHIT, Data.eBabyState);
+        Host.Mouse(goTouch, "OnMouseDrag", new Vector3(0, -80));
+        Host.Frame();
+        Assert.Equal(1, Common.nBabyCtr);
+        Host.Mouse(goTouch, "OnMouseUp", new Vector3(0, -80));
+        Host.Run(9000);
+        Assert.False(scToilet.ImgPooPoo.gameObject.activeSelf);
+        Host.Run(4500);
+        Assert.True(scToilet.ImgPooPoo.gameObject.activeSelf);
+        Assert.Equal(G_Signal_Diaper.STEP_TOILET.CLEAR, G_Signal_Diaper.Instance.eStepT);
+        Assert.Equal(G_Signal_Data.BABY_STATE.VERY_HAPPY, Data.eBabyState);
+        Host.Frame();
+        Assert.InRange(Data.TypeByState[2], 6, 7);
+
+        Host.Tap(goRack, new Vector3(100, 0));
+        Host.Run(600);
+        Assert.True(scToilet.ImgTissue.gameObject.activeSelf);
+        var goDung = System.Linq.Enumerable.First(Host.Objects, o => o.name == "DungPoint");
+        Host.Trigger("Enter", scToilet.ImgTissue.gameObject, goDung);
+        Assert.False(goDung.activeSelf);
+        Host.Run(1800);
+        Assert.Equal(G_Signal_Diaper.STEP_TOILET.BYE_SHIT, G_Signal_Diaper.Instance.eStepT);
+        Assert.Equal(G_Signal_Data.BABY_STATE.NORMAL, Data.eBabyState);
+
+        Host.Tap(goLever);
+        Host.Frames(60);
+        Assert.True(scToilet.Audio_ToiletWater.isPlaying);
+        Assert.InRange(Data.TypeByState[2], 1, 2);
+        Host.Run(2100);
+        Assert.Equal(G_Signal_Data.BABY_STATE.VERY_HAPPY, Data.eBabyState);
+        Host.Run(2100);
+        Assert.Equal(1, Application.nLoadedLevel);
+    }
+
+    [Fact]
+    public void HintsShowForStepsOneThreeAndFiveOfEachGame()
+    {
+        var scene = SceneRoot();
+        var goDiaper = Make("GameDiaper", scene);
+        var goToilet = Make("GameToilet", scene);
+        var scGuide = Make("Guide", scene).AddComponent<ProcessGuide_Diaper>();
+        scGuide.goDiaper = goDiaper; scGuide.goToilet = goToilet;
+        scGuide.goAniGuide = Make("AniGuide", scene, typeof(SpriteRenderer));
+        scGuide.ImgGuide = Img("ImgGuide", scene);
+        goToilet.SetActive(false);
+        scene.SetActive(true);
+        foreach (var (step, shown) in new[] { (1, true), (2, false), (3, true), (4, false), (5, true) })
+        {
+            Common.nGuideStep = step;
+            Host.Run(1200);
+            Assert.Equal(shown, scGuide.ImgGuide.gameObject.activeSelf);
+        }
+        goDiaper.SetActive(false);
+        goToilet.SetActive(true);
+        scGuide.ImgGuide.gameObject.SetActive(false);
+        foreach (var (step, shown) in new[] { (3, true), (4, false), (5, true) })
+        {
+            Common.nGuideStep = step;
+            Host.Run(1200);
+            Assert.Equal(shown, scGuide.goAniGuide.GetComponent<SpriteRenderer>().enabled);
+        }
+        Assert.Equal(new Vector3(-90, 90), scGuide.goAniGuide.transform.position);
     }
 }
