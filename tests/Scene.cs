@@ -52,6 +52,14 @@ public abstract class Scene : IDisposable
     }
     protected static GameObject Make(string name, GameObject parent, params Type[] types) { return HomeScene.Make(name, parent, types); }
 
+    // Runs frames in real time until the condition holds, at most nMax ms.
+    protected static void Until(Func<bool> condition, int nMax = 15000)
+    {
+        DateTime end = DateTime.Now.AddMilliseconds(nMax);
+        while (!condition() && DateTime.Now < end) { Host.Frame(); System.Threading.Thread.Sleep(10); }
+        Assert.True(condition());
+    }
+
     protected static FieldInfo Field(object o, string name)
     {
         for (var t = o.GetType(); t != null; t = t.BaseType)
