@@ -24,7 +24,7 @@ public abstract class Hospital : Scene
         string[] bts = { "PRESCRIT_BAND", "PRESCRIT_SYRINGE", "PRESCRIT_PILL", "PRESCRIT_BANDAGE", "CHART" };
         foreach (var bt in bts)
         {
-            var go = Make("BT_" + bt, scChart.goSubImg[bt == "CHART" ? 0 : 2], typeof(BoxCollider2D), typeof(ClickBT_Chart));
+            var go = Make("BT_" + bt, bt == "CHART" ? goChart : scChart.goSubImg[2], typeof(BoxCollider2D), typeof(ClickBT_Chart));
             go.GetComponent<ClickBT_Chart>().eBT = (G_Signal_Hospital.BT_CHART)System.Enum.Parse(typeof(G_Signal_Hospital.BT_CHART), bt);
         }
         goSign = Make("Sign", goChart, typeof(LineRenderer), typeof(BoxCollider2D));

@@ -1,0 +1,144 @@
+using System.Linq;
+using GoogleMobileAds.Api;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class HospitalTests : Hospital
+{
+    Process_Hospital scHospital;
+    GameObject goOut, goPresc;
+    GameObject[] goMenu = new GameObject[4];
+
+    // The hospital room (scene 9): the menu, the game groups, the way out and the prescription
+    // that each game opens; the game's own objects are added by its test before the room wakes.
+    void Room(System.Action<GameObject[]> game = null)
+    {
+        Parts();
+        var goRoot = Make("Hospital", scene, typeof(AudioSource));
+        scHospital = goRoot.AddComponent<Process_Hospital>();
+        scHospital.Audio_BGM = goRoot.GetComponent<AudioSource>();
+        scHospital.goRootMenu = Make("RootMenu", scene);
+        for (int i = 0; i < 4; i++)
+        {
+            goMenu[i] = Make("Menu" + i, scHospital.goRootMenu, typeof(BoxCollider2D), typeof(ClickHospitalBT));
+            goMenu[i].GetComponent<ClickHospitalBT>().eBT = G_Signal_Hospital.BT_HOSPITAL.ROOT_MENU_0 + i;
+            scHospital.goGameGroup[i] = Make("GameGroup" + i, scene);
+            scHospital.goGameGroup[i].SetActive(false);
+        }
+        goOut = Make("BT_Out", scene, typeof(BoxCollider2D), typeof(ClickOutGame));
+        goPresc = Make("SecondPresc", scene);
+        var sc = Make("Prescription", goPresc).AddComponent<Process_Prescription>();
+        sc.Ani_Check = Ani_Check; sc.scCtrChart = scChart; sc.goSelectBox = goSelectBox; sc.CtrGuid = scGuide;
+        sc.goHead = sc.goBabyHead = baby.cvs_Head.gameObject; sc.goBabyDiaper = baby.go_Body;
+        sc.goBabyLeg_L = baby.go_Leg_L; sc.goBabyLeg_R = baby.go_Leg_R;
+        goPresc.SetActive(false);
+        if (game != null) game(scHospital.goGameGroup);
+        scene.SetActive(true);
+        Host.Frame();
+    }
+
+    void Leaves(int[] avatar)
+    {
+        Assert.Equal(1, Application.nLoadedLevel);
+        Assert.Equal(avatar, Data.BabyAvatar);
+    }
+
+    [Fact]
+    public void TheMenuOpensAGameAndEachWayOutRestoresTheAvatarAndGoesHome()
+    {
+        Data.BabyAvatar = new[] { 2, 3 };
+        Room();
+        Assert.Equal(new[] { 0, 0 }, Data.BabyAvatar);
+        Assert.Equal(G_Signal_Data.BABY_STATE.ANGRY, Data.eBabyState);
+        Assert.True(scHospital.goRootMenu.activeSelf);
+        Host.Tap(goMenu[2]);
+        Assert.True(scHospital.goGameGroup[2].activeSelf);
+        Assert.False(scHospital.goRootMenu.activeSelf);
+        int shown = InterstitialAd.nShown;
+        scHospital.goGameGroup[2].SetActive(false);
+        Host.Frame();
+        Leaves(new[] { 2, 3 });
+        Assert.True(InterstitialAd.nShown > shown);
+
+        foreach (var leave in new System.Action[] {
+            () => Host.Tap(goOut),
+            () => { Host.Press(KeyCode.Escape); Host.Frame(); Host.Press(KeyCode.Escape); Host.Frames(2); },
+            () => { G_Signal_Hospital.Instance.bOutGame = true; Host.Frame(); } })
+        {
+            Host.Clear();
+            Application.nLoadedLevel = -1;
+            Data.BabyAvatar = new[] { 4, 5 };
+            Room();
+            leave();
+            Leaves(new[] { 4, 5 });
+        }
+    }
+
+    Process_TMM scTMM;
+    GameObject goForehead;
+
+    void Fever(GameObject[] groups)
+    {
+        var goTMMRoot = Make("TMM", groups[0]);
+        scTMM = goTMMRoot.AddComponent<Process_TMM>();
+        scTMM.goTMM = Make("Thermometer", goTMMRoot, typeof(Image), typeof(BoxCollider2D), typeof(ObjectMouseCtr));
+        scTMM.goRedBar = Make("RedBar", scTMM.goTMM, typeof(Image));
+        scTMM.scCtrChart = scChart; scTMM.Ani_Check = Ani_Check; scTMM.goSelectBox = goSelectBox;
+        scTMM.goBabyHaed = baby.cvs_Head.gameObject; scTMM.goSecondPresc = goPresc; scTMM.CtrGuid = scGuide;
+        goForehead = Make("CheckPoint", baby.cvs_Head.gameObject, typeof(BoxCollider2D), typeof(CheckPoint_TMM));
+    }
+
+    [Fact]
+    public void FeverIsMeasuredChartedPaddedAndBinnedThenPrescribed()
+    {
+        Room(Fever);
+        Host.Tap(goMenu[0]);
+        Host.Frame();
+        Assert.True(scTMM.goTMM.activeSelf);
+        bool bBadFace = false;
+        for (int i = 0; i < 240; i++)
+        {
+            Host.Mouse(goForehead, "OnMouseOver", new Vector3(0, 130));
+            Host.Frame();
+            System.Threading.Thread.Sleep(10);
+            bBadFace |= Host.Objects.Any(o => o.name == "BadFace");
+        }
+        Assert.Equal(1f, scTMM.goRedBar.transform.localScale.y, 3);
+        Assert.True(bBadFace);
+        Host.Run(1100);
+        var goFever = Named("fever");
+        Assert.Equal("Fever", goFever.tag);
+        Host.Run(800);
+        Assert.True(scChart.goSubImg[(int)CtrChart.CHART_TYPE.TMM].activeSelf);
+        Host.Tap(Button("CHART"));
+        Assert.Equal("AniCheck", Ani_Check.strState);
+        Host.Run(2800);
+        Assert.True(scChart.goSubImg[(int)CtrChart.CHART_TYPE.PAD_SELECT].activeSelf);
+        Host.Tap(Button("CHART"));
+        Host.Run(600);
+        Assert.True(goSelectBox.activeSelf);
+
+        Host.Tap(Item(1), new Vector3(280, 0));
+        var goPad = Named("Pad");
+        Host.Trigger("Enter", goPad, goFever);
+        Host.Frame();
+        Assert.Equal(goFever.transform, goPad.transform.parent);
+        Host.Run(2700);
+        Assert.Equal(G_Signal_Data.BABY_STATE.SLEEPY, Data.eBabyState);
+        Assert.True(goFever.GetComponent<Image>().color.a <= 0f);
+        Host.Run(800);
+        var goBin = Named("Bin");
+        Assert.Equal(new Vector3(270, -130), goBin.transform.position);
+        Host.Mouse(goPad, "OnMouseDown", goPad.transform.position);
+        Host.Mouse(goPad, "OnMouseDrag", new Vector3(270, -100));
+        Host.Frame();
+        Assert.Equal("Tissue", goPad.tag);
+        Host.Trigger("Enter", goPad, goBin);
+        Host.Mouse(goPad, "OnMouseUp", new Vector3(270, -100));
+        Host.Run(1600);
+        Assert.True(goPad == null);
+        Until(() => goPresc.activeSelf, 4000);
+        Assert.Equal(0, Get<int>(goPresc.GetComponentInChildren<Process_Prescription>(), "nRootGameType"));
+    }
+}
