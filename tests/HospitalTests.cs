@@ -141,4 +141,58 @@ public class HospitalTests : Hospital
         Until(() => goPresc.activeSelf, 4000);
         Assert.Equal(0, Get<int>(goPresc.GetComponentInChildren<Process_Prescription>(), "nRootGameType"));
     }
+
+    Process_STS scSTS;
+
+    void Indigestion(GameObject[] groups)
+    {
+        scSTS = Make("STS_Game", groups[1]).AddComponent<Process_STS>();
+        scSTS.scCtrChart = scChart; scSTS.Ani_Check = Ani_Check; scSTS.goSecondPresc = goPresc; scSTS.CtrGuid = scGuide;
+    }
+
+    [Fact]
+    public void IndigestionIsHeardChartedSprayedAwayAndPrescribed()
+    {
+        Room(Indigestion);
+        Host.Tap(goMenu[1]);
+        Host.Frame();
+        var goBelly = Named("Belly");
+        Host.Trigger("Enter", Named("STS"), goBelly);
+        Host.Frame();
+        int nPulses = 0;
+        for (int i = 0; i < 400 && goBelly.activeSelf; i++)
+        {
+            Host.Frame();
+            System.Threading.Thread.Sleep(10);
+            nPulses = System.Math.Max(nPulses, goBelly.transform.childCount);
+        }
+        Assert.False(goBelly.activeSelf);
+        Assert.InRange(nPulses, 2, 5);
+        Host.Run(800);
+        Assert.True(scChart.goSubImg[6].activeSelf);
+        Host.Tap(Button("CHART"));
+        Host.Run(2200);
+        var germs = Host.Objects.Where(o => o.name == "Bacteria").ToArray();
+        Assert.Equal(5, germs.Length);
+        var goSpray = Named("Spay");
+        Host.Mouse(goSpray, "OnMouseDown", new Vector3(0, 0));
+        var goGas = Named("SpayGas");
+        Assert.True(goGas.activeSelf);
+        for (int n = 0; n < 3; n++)
+        {
+            Assert.All(germs, g => Assert.False(g == null));
+            foreach (var g in germs) { Host.Trigger("Stay", goGas, g); Host.Trigger("Stay", goGas, g); }
+            Host.Run(750);
+        }
+        Host.Mouse(goSpray, "OnMouseUp", new Vector3(0, 0));
+        Host.Run(1300);
+        Assert.All(germs, g => Assert.True(g == null));
+        Host.Frame();
+        Assert.Contains(Host.Objects, o => o.name == "FireEffect");
+        Host.Run(4700);
+        Assert.Equal(G_Signal_Data.BABY_STATE.SLEEPY, Data.eBabyState);
+        Until(() => goPresc.activeSelf, 4000);
+        Assert.Equal(1, Get<int>(goPresc.GetComponentInChildren<Process_Prescription>(), "nRootGameType"));
+        Assert.True(scChart.goSubImg[7].activeSelf);
+    }
 }
