@@ -195,4 +195,64 @@ public class HospitalTests : Hospital
         Assert.Equal(1, Get<int>(goPresc.GetComponentInChildren<Process_Prescription>(), "nRootGameType"));
         Assert.True(scChart.goSubImg[7].activeSelf);
     }
+
+    Process_MG scMG;
+
+    // The bites sit on the baby's head, outside the game's group, as the lens finds them there.
+    void Bites(GameObject[] groups)
+    {
+        var goMGRoot = Make("MG_Game", groups[2]);
+        scMG = goMGRoot.AddComponent<Process_MG>();
+        scMG.scCtrChart = scChart; scMG.Ani_Check = Ani_Check; scMG.goSelectBox = goSelectBox;
+        scMG.goSecondPresc = goPresc; scMG.CtrGuid = scGuide; scMG.RootObj = goMGRoot;
+        scMG.goMG = Make("Lens", goMGRoot, typeof(Image), typeof(BoxCollider2D), typeof(ObjectMouseCtr));
+        scMG.goMG.tag = "MG";
+        scMG.goOintment = Make("Ointment", goMGRoot, typeof(Image), typeof(BoxCollider2D));
+        scMG.goOintment.tag = "Ointment";
+        for (int i = 0; i < 11; i++)
+        {
+            var go = Make("Bitten" + i, baby.cvs_Head.gameObject, typeof(Image), typeof(CircleCollider2D), typeof(CtrBitten));
+            go.transform.position = new Vector3(-100 + 20 * i, -50);
+            scMG.ImgGroup_Bitten[i] = go.GetComponent<Image>();
+        }
+    }
+
+    [Fact]
+    public void BitesAreFoundChartedAnointedWipedAndPrescribed()
+    {
+        Room(Bites);
+        Host.Tap(goMenu[2]);
+        var bites = scMG.ImgGroup_Bitten.Where(i => i.GetComponent<CtrBitten>().bEnable).Select(i => i.gameObject).ToArray();
+        Assert.Equal(3, bites.Length);
+        Host.Frame();
+        foreach (var b in bites) { Host.Trigger("Enter", scMG.goMG, b); Host.Frame(); }
+        Assert.Equal(Color.red, bites[0].GetComponent<Image>().color);
+        Host.Run(1800);
+        Assert.Equal(3, G_Signal_Hospital.Instance.nViewBitten);
+        Assert.False(scMG.goMG.activeSelf);
+        Host.Run(800);
+        Assert.True(scChart.goSubImg[0].activeSelf);
+        Host.Tap(Button("CHART"));
+        Host.Run(2800);
+        Assert.True(scChart.goSubImg[1].activeSelf);
+        Host.Tap(Button("CHART"));
+        Host.Run(800);
+        Assert.True(scMG.goOintment.activeSelf);
+
+        foreach (var b in bites)
+        {
+            Host.Trigger("Enter", scMG.goOintment, b);
+            Host.Run(400);
+        }
+        Assert.Equal(3, G_Signal_Hospital.Instance.nViewOintment);
+        Host.Frame();
+        var goSwab = Named("Cottonswab");
+        foreach (var b in bites)
+            for (int i = 0; i < 52; i++) Host.Trigger("Stay", goSwab, b);
+        Host.Frame();
+        Assert.Equal(G_Signal_Data.BABY_STATE.SLEEPY, Data.eBabyState);
+        Assert.All(bites, b => Assert.Equal(0.3f, b.transform.localScale.x));
+        Until(() => goPresc.activeSelf, 5000);
+        Assert.Equal(2, Get<int>(goPresc.GetComponentInChildren<Process_Prescription>(), "nRootGameType"));
+    }
 }
