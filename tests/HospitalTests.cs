@@ -255,4 +255,69 @@ public class HospitalTests : Hospital
         Until(() => goPresc.activeSelf, 5000);
         Assert.Equal(2, Get<int>(goPresc.GetComponentInChildren<Process_Prescription>(), "nRootGameType"));
     }
+
+    Process_X_Ray scXray;
+
+    void Xray(GameObject[] groups)
+    {
+        var goRoot = Make("XRay_Game", groups[3]);
+        scXray = goRoot.AddComponent<Process_X_Ray>();
+        scXray.scCtrChart = scChart; scXray.Ani_Check = Ani_Check; scXray.goSecondPresc = goPresc; scXray.CtrGuid = scGuide;
+        scXray.goXrayGroup = Make("XrayGroup", goRoot, typeof(Image));
+        scXray.goXrayBG = Make("XrayBG", goRoot, typeof(Image));
+        scXray.goTrigger = Make("XrayTrigger", goRoot, typeof(BoxCollider2D), typeof(CtrXrayTrigger));
+        scXray.goTrigger.tag = "Xray";
+    }
+
+    [Fact]
+    public void TheXrayFindsTheHurtTheBonesAreSetAndTheBandagePlaceFollows()
+    {
+        Room(Xray);
+        Host.Tap(goMenu[3]);
+        Host.Frames(2);
+        var goHurt = Named("Hurt");
+        Host.Mouse(scXray.goTrigger, "OnMouseDown", new Vector3(-300, 0));
+        Host.Frame();
+        Host.Tap(scXray.goTrigger, new Vector3(-300, 0));
+        Assert.Equal(new Vector3(-300, 0, 90), scXray.goXrayGroup.transform.position);
+        Host.Mouse(scXray.goTrigger, "OnMouseDown", goHurt.transform.position);
+        Host.Frame();
+        Host.Trigger("Enter", scXray.goTrigger, goHurt);
+        Host.Mouse(scXray.goTrigger, "OnMouseUp", goHurt.transform.position);
+        Host.Frame();
+        Assert.Equal(goHurt.transform.position, scXray.goXrayGroup.transform.position);
+        Host.Run(2400);
+        Assert.False(scXray.goXrayGroup.activeSelf);
+        Assert.True(scChart.goSubImg[8].activeSelf);
+        Host.Tap(Button("CHART"));
+        Host.Run(2900);
+        var pieces = Host.Objects.Where(o => o.name == "BonePice").ToArray();
+        var targets = Host.Objects.Where(o => o.name == "BoneTarget").ToArray();
+        Assert.Equal(3, pieces.Length);
+        foreach (var goPiece in pieces)
+        {
+            var goTarget = targets[goPiece.GetComponent<CtrBonePice>().nIndex];
+            Host.Mouse(goPiece, "OnMouseDown", goPiece.transform.position);
+            Host.Mouse(goPiece, "OnMouseDrag", goTarget.transform.position);
+            Host.Frame();
+            Host.Trigger("Enter", goPiece, goTarget);
+            Host.Mouse(goPiece, "OnMouseUp", goTarget.transform.position);
+            Host.Frame();
+            Assert.Equal(goTarget.transform.position, goPiece.transform.position);
+        }
+        Assert.Equal(3, G_Signal_Hospital.Instance.nBoneSucessCount);
+        Host.Run(1100);
+        Assert.Contains(Host.Objects, o => o.name == "FireEffect");
+        Until(() => Data.eBabyState == G_Signal_Data.BABY_STATE.SLEEPY, 8000);
+        Until(() => goPresc.activeSelf, 4000);
+        var scPresc = goPresc.GetComponentInChildren<Process_Prescription>();
+        Assert.Equal(3, Get<int>(scPresc, "nRootGameType"));
+        int[] place = { -1, 0, 1, 2, 0, 1, 3 };
+        Assert.Equal(place[goHurt.GetComponent<CtrXray_Hurt>().GetHurtPos()], Get<int>(scPresc, "nBandagePos"));
+        Assert.True(goHurt.GetComponent<CtrXray_Hurt>().bSecondPresc);
+        // The hurt is made with AddComponent, whose OnEnable runs before its Start adds the Image;
+        // the engine logs that and goes on, as here.
+        Assert.Single(Host.Errors);
+        Host.Errors.RemoveAll(e => e.Contains("CtrXray_Hurt.OnEnable"));
+    }
 }

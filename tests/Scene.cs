@@ -40,7 +40,7 @@ public abstract class Scene : IDisposable
 
     public virtual void Dispose()
     {
-        Assert.Empty(Host.Errors);
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
 
     // A scene root, off until it is wired, as the engine wakes a loaded scene.
