@@ -58,6 +58,7 @@ public class BathTests : Scene
         scBath.go_ShowerGi.AddComponent<ObjectMouseCtr>();
         scBath.ImgShower[0] = Img("ShowerOff", scBath.go_ShowerGi);
         scBath.ImgShower[1] = Img("ShowerOn", scBath.go_ShowerGi);
+        scBath.go_ShowerGi.transform.position = new Vector3(327, -47);
         scBath.go_Towel = PlayButton("Towel", scene, G_Signal_Bath.BATH_PLAY.BP_TOWEL);
         scBath.go_Towel.AddComponent<ObjectMouseCtr>();
         scBath.go_Towel.tag = "Towel";
@@ -77,6 +78,7 @@ public class BathTests : Scene
         for (int i = 0; i < 5; i++) Img("Splash" + i, scBath.go_GroupShakeBodyWater);
         scBath.go_GroupShakeBodyWater.AddComponent<CtrShakeBodyWater>();
         scBath.go_GroupSaltBox = Make("SaltBox", scene);
+        scBath.go_GroupSaltBox.transform.position = new Vector3(470, -47);
         for (int i = 0; i < 3; i++)
         {
             goSalts[i] = Make("Salt" + i, scBath.go_GroupSaltBox, typeof(Image), typeof(BoxCollider2D), typeof(ClickSubItem));
@@ -93,6 +95,7 @@ public class BathTests : Scene
         scBath.ImgTooth = Make("Tooth", scBath.go_ToothAndTapaste, typeof(Image), typeof(BoxCollider2D), typeof(ObjectMouseCtr)).GetComponent<Image>();
         scBath.ImgTpastBox = Make("PasteBox", scBath.go_ToothAndTapaste, typeof(Image), typeof(BoxCollider2D), typeof(ObjectMouseCtr)).GetComponent<Image>();
         scBath.ImgTpast = Img("Paste", scBath.go_ToothAndTapaste);
+        Img("PasteTip", scBath.ImgTpast.gameObject);
         scBath.ImgToothFoam = Img("ToothFoam", scene);
         scBath.ImgToothCup = Make("Cup", scene, typeof(Image), typeof(BoxCollider2D), typeof(ClickSubItem)).GetComponent<Image>();
         scBath.ImgToothCup.GetComponent<ClickSubItem>().nIndex = 1;
@@ -158,5 +161,89 @@ public class BathTests : Scene
         Host.Run(1700);
         Assert.Equal(G_Signal_Data.BABY_STATE.NORMAL, Data.eBabyState);
         Assert.Contains(scBath.go_GroupShakeBodyWater.GetComponents<AudioSource>(), a => a.isPlaying);
+    }
+
+    [Fact]
+    public void TeethAreBrushedWithAPasteThatIsUsedUpThenRinsed()
+    {
+        Data.TypeByState = new[] { 0, 11, 0, 0, 0 };
+        Data.tItem[(int)G_ItemDef.TYPE.TPASTE].nCount[0] = 1;
+        Room();
+        Host.Tap(goToothBT);
+        Host.Frame();
+        Host.Tap(goCells[2]);
+        Assert.True(scBath.ImgTooth.gameObject.activeSelf);
+        Assert.Equal(G_Signal_Bath.SELECTBOX_MODE.TPASTE, G_Signal_Bath.Instance.eSelectBoxMode);
+        Host.Frames(2);
+        Assert.Equal("tpaste_red_e", goCells[2].GetComponent<Image>().sprite.name);
+        Host.Tap(goCells[1]);
+        Assert.Equal(0, Data.tItem[(int)G_ItemDef.TYPE.TPASTE].nCount[0]);
+        Assert.True(G_SaveCtr.Instance.Load());
+        Assert.Equal(0, Data.tItem[(int)G_ItemDef.TYPE.TPASTE].nCount[0]);
+        Assert.Equal(1, G_Signal_Bath.Instance.nSelectTpaste);
+        Assert.True(scBath.ImgTpastBox.gameObject.activeSelf);
+
+        Host.Drag(scBath.ImgTpastBox.gameObject, new Vector3(0, 30), new Vector3(60, 30));
+        Assert.False(scBath.ImgTpastBox.gameObject.activeSelf);
+        Host.Run(1500);
+        Assert.Equal(1f, scBath.go_ToothAndTapaste.transform.localScale.x);
+        var goBrush = scBath.ImgTooth.gameObject;
+        for (int n = 0; n < 3; n++)
+        {
+            Host.Mouse(goBrush, "OnMouseDown", new Vector3(200, -100));
+            Host.Mouse(goBrush, "OnMouseDrag", new Vector3(75, -20));
+            Host.Run(300);
+            Host.Mouse(goBrush, "OnMouseDrag", new Vector3(200, -100));
+            Host.Run(300);
+        }
+        Assert.True(scBath.ImgToothFoam.gameObject.activeSelf);
+        Assert.True(G_Signal_Bath.Instance.bScentState);
+        Assert.InRange(Data.TypeByState[1], 6, 7);
+        Host.Run(2000);
+        Assert.Contains(Host.Objects.Select(o => o.GetComponent<ActionScent>()), a => a != null && a.transform.localScale.x > 0);
+        Host.Run(2500);
+        Assert.True(scBath.ImgToothCup.gameObject.activeSelf);
+        Host.Tap(scBath.ImgToothCup.gameObject);
+        Assert.False(goBrush.activeSelf);
+        Assert.False(G_Signal_Bath.Instance.bScentState);
+        Host.Run(2700);
+        Assert.Equal(G_Signal_Data.BABY_STATE.TOOTH_RINSING, Data.eBabyState);
+        Host.Run(3200);
+        Assert.True(scBath.AnitoothSpit.gameObject.activeSelf);
+        Assert.Equal("AnitoothSpit", scBath.AnitoothSpit.strState);
+        Host.Run(4000);
+        Assert.Equal(G_Signal_Bath.BATH_PLAY.BP_READY, Get<G_Signal_Bath.BATH_PLAY>(scBath, "ePlayStep"));
+    }
+
+    [Fact]
+    public void ASaltDroppedInTheTubBubblesAndColoursTheWaterAndTheBaby()
+    {
+        Data.TypeByState = new[] { 0, 11, 0, 0, 0 };
+        Room();
+        var baby = Host.Objects.First(o => o.name == "Baby").GetComponent<ProcessBaby>();
+        Host.Tap(goSaltBT);
+        Host.Frames(50);
+        Assert.Equal(327f, scBath.go_GroupSaltBox.transform.position.x);
+        foreach (var (salt, colour, water) in new[] { (2, 2, "bath_red"), (0, 4, "bath_pink") })
+        {
+            Host.Mouse(goSalts[salt], "OnMouseDown", new Vector3(327, -47));
+            Host.Frame();
+            Assert.True(scBath.ImgSelSalt.gameObject.activeSelf);
+            Host.Mouse(goSalts[salt], "OnMouseDrag", new Vector3(0, 0));
+            Host.Frame();
+            Assert.Equal(new Vector3(0, 0, -8), scBath.ImgSelSalt.transform.position);
+            Host.Mouse(goSalts[salt], "OnMouseUp", new Vector3(0, 0));
+            Host.Frames(20);
+            Assert.True(scBath.go_GroupBubble.activeSelf);
+            Assert.Equal(colour, Data.nBabyColor);
+            Host.Frames(60);
+            Assert.Equal(water, scBath.ImgBathWater.sprite.name);
+            Assert.Equal(1, Get<int>(scBath, "nSubStep"));
+        }
+        Assert.Equal("baby_pink", Get<string>(baby, "strColorPathName"));
+        Assert.Equal(1, Data.TypeByState[1]);
+        Data.nBabyColor = -1;
+        Assert.True(G_SaveCtr.Instance.Load());
+        Assert.Equal(4, Data.nBabyColor);
     }
 }
