@@ -214,4 +214,39 @@ public class BedTests : Scene
         Until(() => G_Signal_Bed.Instance.eStep == G_Signal_Bed.STEP_BED.SLEEP_READY, 14000);
         Assert.True(G_Signal_Bed.Instance.bPlayItemEnd);
     }
+
+    [Fact]
+    public void TheHintFollowsTheStepAndTheCurtainAndLight()
+    {
+        var scene = SceneRoot();
+        var scGuide = Make("Guide", scene).AddComponent<ProcessGuide>();
+        scGuide.AniGuide = Make("AniGuide", scene, typeof(SpriteRenderer));
+        scGuide.ImgGuide = Make("ImgGuide", scene, typeof(Image)).GetComponent<Image>();
+        var sr = scGuide.AniGuide.GetComponent<SpriteRenderer>();
+        G_Signal_Bed.Instance.eStep = G_Signal_Bed.STEP_BED.SELECT_BLANKET;
+        scene.SetActive(true);
+        Host.Frame();
+        Assert.True(sr.enabled);
+        Assert.Equal(new Vector3(310, -165), scGuide.AniGuide.transform.position);
+
+        G_Signal_Bed.Instance.eStep = G_Signal_Bed.STEP_BED.BLANKET_UP;
+        Host.Frame();
+        Assert.True(scGuide.ImgGuide.gameObject.activeSelf);
+        Host.Run(500);
+        Assert.InRange(scGuide.ImgGuide.transform.localPosition.y, -250f, -100f);
+
+        G_Signal_Bed.Instance.eStep = G_Signal_Bed.STEP_BED.SLEEP_READY;
+        G_Signal_Bed.Instance.bOnCurtain = true;
+        G_Signal_Bed.Instance.bOnSwitch = true;
+        Host.Frames(2);
+        Assert.Equal(new Vector3(40, 140), scGuide.AniGuide.transform.position);
+        Host.Run(2100);
+        Assert.Equal(new Vector3(-200, 120), scGuide.AniGuide.transform.position);
+        Host.Run(2100);
+        Assert.False(sr.enabled);
+        G_Signal_Bed.Instance.bOnCurtain = false;
+        Host.Run(5100);
+        Assert.True(sr.enabled);
+        Assert.Equal(new Vector3(-200, 120), scGuide.AniGuide.transform.position);
+    }
 }
