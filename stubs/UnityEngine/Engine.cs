@@ -132,7 +132,7 @@ namespace UnityEngine
     }
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 size = Vector2.one;
+        public Vector2 size = new Vector2(1f, 1f);
         public float edgeRadius;
     }
     public class CircleCollider2D : Collider2D { public float radius = 0.5f; }
@@ -152,6 +152,5 @@ namespace UnityEngine
         public RigidbodyConstraints2D constraints;
         public float gravityScale = 1f;
         public float angularDrag;
-        public bool isKinematic { get { return bodyType == RigidbodyType2D.Kinematic; } set { bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; } }
     }
 }
