@@ -128,26 +128,24 @@ public class TreatmentTests : Hospital
 
         Drag(goPill2, new Vector3(100, 100));
         Assert.Equal(new Vector3(-200, -100), goPill2.transform.position);
-        Host.Mouse(goPill1, "OnMouseDown", goPill1.transform.position);
-        Host.Frame();
-        Host.Mouse(goPill1, "OnMouseDrag", new Vector3(0, 40));
-        Host.Frame();
-        Assert.Equal(new Vector3(0, 40, 10), goPill1.transform.position);
-        Host.Trigger("Enter", goPill1, goMouth);
-        Host.Frame();
-        Assert.True(goPill1 == null);
+        // A pill pressed and dragged to the mouth, which the engine reports as the two meeting.
+        void Give(GameObject goPill)
+        {
+            Host.Mouse(goPill, "OnMouseDown", goPill.transform.position);
+            Host.Frame();
+            Host.Mouse(goPill, "OnMouseDrag", new Vector3(0, 40));
+            Host.Frame();
+            Assert.Equal(new Vector3(0, 40, 10), goPill.transform.position);
+            Host.Trigger("Enter", goPill, goMouth);
+            Host.Frames(2);
+            Assert.True(goPill == null);
+        }
+        Give(goPill1);
         Assert.Equal(G_Signal_Data.BABY_STATE.EAT_FOOD3, Data.eBabyState);
 
         Host.Run(4500);
         Assert.Equal(G_Signal_Data.BABY_STATE.SLEEPY, Data.eBabyState);
-        Host.Mouse(goPill2, "OnMouseDown", goPill2.transform.position);
-        Host.Frame();
-        Host.Mouse(goPill2, "OnMouseDrag", new Vector3(0, 40));
-        Host.Frame();
-        Assert.Equal(new Vector3(0, 40, 10), goPill2.transform.position);
-        Host.Trigger("Enter", goPill2, goMouth);
-        Host.Frames(2);
-        Assert.True(goPill2 == null);
+        Give(goPill2);
         Host.Run(700);
         Assert.True(goPills == null);
     }
