@@ -20,6 +20,9 @@ public class SaveFileLoad : MonoBehaviour
             G_SaveCtr.Instance.Save_CoinData();
             G_SaveCtr.Instance.Save_BabyColor();
         }
+        // The mood was worked out when the scene woke, before the save was loaded, so it is worked
+        // out again from the needs now held.
+        G_Function.Instance.CheckBabyState();
     }
 
     // Update is called once per frame

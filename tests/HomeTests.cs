@@ -26,6 +26,18 @@ public class HomeTests : Scene
     }
 
     [Fact]
+    public void ANewStartGivesTheMoodOfTheSavedNeeds()
+    {
+        Data.TypeByState = new[] { 11, 9, 11, 9, 5 };
+        Saved();
+        typeof(G_Signal_Data).GetField("me", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
+        new HomeScene();
+        Host.Frame();
+        Assert.Equal(new[] { 11, 9, 11, 9, 5 }, Data.TypeByState);
+        Assert.Equal(G_Signal_Data.BABY_STATE.ANGRY, Data.eBabyState);
+    }
+
+    [Fact]
     public void ATappedGaugeFadesOutAndThenLoadsItsRoom()
     {
         var home = new HomeScene();
