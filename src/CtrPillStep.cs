@@ -37,6 +37,10 @@ public class CtrPillStep : MonoBehaviour {
 	
 	//└╠║ξ╞«└╟ #╟І╧╥#
 	void OnEnable() {
+		// A pick or drag left by an earlier treatment must not move a pill before one is pressed.
+		G_Signal_Common.Instance.nSelectIndex = -1;
+		G_Signal_Common.Instance.nMosueState = 0;
+
 		// Three bag slots sit 250 apart, centred on x = 0. Index i here is the same index that
 		// ClickPillBox later reports back.
 		PosPillBox[0] =	new Vector3(-250.0f, 0.0f);

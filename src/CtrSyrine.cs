@@ -57,6 +57,8 @@ public class CtrSyrine : MonoBehaviour {
 		//Vairiable Init
 		nStep = 0;
 		nSel = -1;
+		// A pick left by an earlier treatment must not choose a bottle before one is tapped.
+		G_Signal_Common.Instance.nSelectIndex = -1;
 		// The pool is refilled with 0..5 each time the scene is enabled.
 		for(int i=0; i<6; i++) {
 			nTmColor[i] = i;

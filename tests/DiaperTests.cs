@@ -90,7 +90,6 @@ public class DiaperTests : Scene
         var scRack = goRack.AddComponent<CtrTissueRack>();
         scRack.ImgRack = goRack.GetComponent<Image>();
         scRack.AniRack = Ani("AniRack", goRack);
-        goToilet.SetActive(true);
         var goSelect = Make("SelectGame", scene, typeof(AudioSource));
         scSelect = goSelect.AddComponent<SelectGame>();
         scSelect.Audio_Door = goSelect.GetComponent<AudioSource>();
@@ -170,12 +169,11 @@ public class DiaperTests : Scene
         Host.Trigger("Enter", goDump, goBin);
         Assert.Equal("bin_b", goBin.GetComponent<Image>().sprite.name);
         Touch("OnMouseUp", new Vector3(300, 180));
-        Host.Frames(30);
+        // The pick left from the bath draws no tissue: none shows in any frame before the box is tapped.
+        var end = System.DateTime.Now.AddMilliseconds(700);
+        for (int i = 0; i < 30 || System.DateTime.Now < end; i++) { Host.Frame(); Assert.False(goTissue.activeInHierarchy); System.Threading.Thread.Sleep(5); }
         Assert.False(scDiaper.goGroupDiaper.activeSelf);
-
-        Host.Run(700);
         Assert.Equal(new Vector3(260, -120), goBox.transform.position);
-        Assert.False(goTissue.activeSelf);
         Host.Tap(goBox);
         Assert.True(goTissue.activeSelf);
         for (int i = 0; i < 10; i++) { Host.Trigger("Enter", goTissue, goPee); Host.Frame(); }

@@ -86,15 +86,72 @@ public class TreatmentTests : Hospital
         return System.Enum.Parse(o.GetType().GetNestedType(type, System.Reflection.BindingFlags.NonPublic), name);
     }
 
-    [Fact]
-    public void TheShotFillsFromTheChosenBottleInjectsAndRemovesItself()
+    // A shot or pill visit: the baby, and the treatment as the chart starts it.
+    static GameObject Treatment<T>(string name) where T : Component
     {
         var scene = SceneRoot();
         Baby(scene);
         scene.SetActive(true);
-        var goShot = new GameObject("CtrSyringe");
-        goShot.AddComponent<CtrSyrine>();
+        var go = new GameObject(name);
+        go.AddComponent<T>();
         Host.Frame();
+        return go;
+    }
+
+    // An earlier visit that ends with plasters: three stuck to the belly, each pressed and dragged
+    // there and gone in that frame, so no release follows. The scene is then left; the signals stay.
+    void Plasters()
+    {
+        Parts();
+        var goBelly = Make("Belly", scene, typeof(BoxCollider2D), typeof(CtrBelly));
+        goBelly.transform.position = new Vector3(0, -80);
+        scene.SetActive(true);
+        var sc = new GameObject("CtrBand").AddComponent<CtrBandStep>();
+        sc.nRootGameType = 2; sc.goSelectBox = goSelectBox;
+        Host.Run(700);
+        Host.Tap(Item(0));
+        Host.Run(700);
+        foreach (var goBand in Host.Objects.Where(o => o.name == "Band").ToArray())
+        {
+            Host.Mouse(goBand, "OnMouseDown", goBand.transform.position);
+            Host.Frame();
+            Host.Mouse(goBand, "OnMouseDrag", new Vector3(0, -80));
+            Host.Trigger("Enter", goBand, goBelly);
+            Host.Frames(2);
+        }
+        Assert.Equal(G_Signal_Data.BABY_STATE.VERY_HAPPY, Data.eBabyState);
+        Host.Clear();
+    }
+
+    [Fact]
+    public void AfterPlastersTheShotWaitsForATapAndFillsFromTheTappedBottle()
+    {
+        Plasters();
+        Treatment<CtrSyrine>("CtrSyringe");
+        var bottles = Host.Objects.Where(o => o.name == "Bottle_Color").ToArray();
+        Host.Run(700);
+        Assert.Equal(3, Host.Objects.Count(o => o.name == "BottleGroup"));
+        Host.Tap(bottles[0]);
+        Until(() => Host.Objects.Any(o => o.name == "SyrineWater"), 3000);
+        Assert.Equal(bottles[0].GetComponent<Image>().sprite, Named("SyrineWater").GetComponent<Image>().sprite);
+    }
+
+    [Fact]
+    public void AfterPlastersNoPillMovesBeforeItIsPressed()
+    {
+        Plasters();
+        Data.eBabyState = G_Signal_Data.BABY_STATE.SLEEPY;
+        Treatment<CtrPillStep>("CtrPill");
+        Host.Tap(Host.Objects.Where(o => o.name == "pillbottom").ElementAt(1));
+        Host.Run(5000);
+        Assert.Equal(new Vector3(-300, -100), Named("Pill_01").transform.position);
+        Assert.Equal(new Vector3(-200, -100), Named("Pill_02").transform.position);
+    }
+
+    [Fact]
+    public void TheShotFillsFromTheChosenBottleInjectsAndRemovesItself()
+    {
+        var goShot = Treatment<CtrSyrine>("CtrSyringe");
         var bottles = Host.Objects.Where(o => o.name == "Bottle_Color").ToArray();
         Assert.Equal(3, bottles.Length);
         Host.Tap(bottles[2]);
@@ -112,13 +169,8 @@ public class TreatmentTests : Hospital
     [Fact]
     public void BothPillsAreGivenToASleepyBabyAndALostOneReturns()
     {
-        var scene = SceneRoot();
-        Baby(scene);
         Data.eBabyState = G_Signal_Data.BABY_STATE.SLEEPY;
-        scene.SetActive(true);
-        var goPills = new GameObject("CtrPill");
-        goPills.AddComponent<CtrPillStep>();
-        Host.Frame();
+        var goPills = Treatment<CtrPillStep>("CtrPill");
         Host.Tap(Host.Objects.Where(o => o.name == "pillbottom").ElementAt(1));
         Host.Run(5000);
         var goPill1 = Named("Pill_01");
