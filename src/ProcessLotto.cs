@@ -20,6 +20,7 @@ public class ProcessLotto : MonoBehaviour
     protected bool bFirst;
     protected int nidxBall;
     protected bool bLeverAction;
+    protected bool bBeforeLottoPlay;
 
     //--------------------------------------------------
     // Use this for initialization
@@ -44,6 +45,7 @@ public class ProcessLotto : MonoBehaviour
 
         G_Signal_Lotto.Instance.eStepLotto = G_Signal_Lotto.STEP_LOTTO.READY;
         G_Signal_Lotto.Instance.bSkip = false;
+        bBeforeLottoPlay = false;
         Audio_Shake.Stop();
     }
 
@@ -185,6 +187,14 @@ public class ProcessLotto : MonoBehaviour
                 }
                 break;
         }
+
+        // The buttons are set only when bLottoPlay changes, so what Process sets for payment and
+        // the shop stays.
+        if (bBeforeLottoPlay == G_Signal_Lotto.Instance.bLottoPlay)
+        {
+            return;
+        }
+        bBeforeLottoPlay = G_Signal_Lotto.Instance.bLottoPlay;
 
         if (G_Signal_Lotto.Instance.bLottoPlay)
         {

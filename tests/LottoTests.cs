@@ -136,6 +136,28 @@ public class LottoTests : Scene
     }
 
     [Fact]
+    public void TheBackButtonStaysHiddenUntilPaymentEndsAndTheCoinButtonTakesNoTapWhileTheShopIsOpen()
+    {
+        Data.nCoin = 0;
+        Room();
+        Host.Tap(goMachine);
+        Assert.True(goPayment.activeSelf);
+        for (var end = DateTime.Now.AddSeconds(5); goPayment.activeSelf && DateTime.Now < end; System.Threading.Thread.Sleep(10))
+        {
+            Assert.False(scLotto.BT_Back.gameObject.activeSelf);
+            Host.Frame();
+        }
+        Assert.False(goPayment.activeSelf);
+        Host.Frame();
+        Assert.True(scLotto.BT_Back.gameObject.activeSelf);
+
+        Host.Tap(goCoinBT);
+        Host.Frames(2);
+        Assert.True(goBuy.activeSelf);
+        Assert.False(scLotto.BT_Coin.enabled);
+    }
+
+    [Fact]
     public void EveryPrizeIsDrawnInProportionToItsWeight()
     {
         UnityEngine.Random.InitState(7);
