@@ -30,7 +30,7 @@ public class HomeTests : Scene
     {
         Data.TypeByState = new[] { 11, 9, 11, 9, 5 };
         Saved();
-        typeof(G_Signal_Data).GetField("me", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
+        NewStart();
         new HomeScene();
         Host.Frame();
         Assert.Equal(new[] { 11, 9, 11, 9, 5 }, Data.TypeByState);

@@ -142,12 +142,12 @@ public class LottoTests : Scene
         Room();
         Host.Tap(goMachine);
         Assert.True(goPayment.activeSelf);
-        for (var end = DateTime.Now.AddSeconds(5); goPayment.activeSelf && DateTime.Now < end; System.Threading.Thread.Sleep(10))
+        Until(() =>
         {
+            if (!goPayment.activeSelf) return true;
             Assert.False(scLotto.BT_Back.gameObject.activeSelf);
-            Host.Frame();
-        }
-        Assert.False(goPayment.activeSelf);
+            return false;
+        }, 5000);
         Host.Frame();
         Assert.True(scLotto.BT_Back.gameObject.activeSelf);
 

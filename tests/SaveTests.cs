@@ -25,7 +25,7 @@ public class SaveTests : Scene
         G_SaveCtr.Instance.Save_CoinData();
         G_SaveCtr.Instance.Save_BabyColor();
 
-        typeof(G_Signal_Data).GetField("me", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
+        NewStart();
         Assert.True(G_SaveCtr.Instance.Load());
         Assert.Equal(42, Data.nCoin);
         Assert.True(Data.bInfinityMode);

@@ -38,6 +38,12 @@ public abstract class Scene : IDisposable
         G_SaveCtr.Instance.Save_BabyColor();
     }
 
+    // A new start of the game: the data held is gone and must come back from the save.
+    protected static void NewStart()
+    {
+        typeof(G_Signal_Data).GetField("me", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+    }
+
     public virtual void Dispose()
     {
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
