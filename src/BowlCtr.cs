@@ -74,7 +74,7 @@ public class BowlCtr : MonoBehaviour {
             // All three level sprites are swapped at once so changing cereal keeps the current
             // fill level's look.
             for( int i = 0; i < MAX_LEVEL; i ++ )
-                ImgCereal[i].sprite = (Sprite)Resources.Load(strImgPath+(i + 1)); 
+                ImgCereal[i].sprite = (Sprite)Resources.Load(strImgPath+(i + 1), typeof(Sprite)); 
 
             nBeforeCerealType = G_Signal_Food.Instance.nFood2_SelCereal;                    
         }

@@ -34,16 +34,16 @@ public class ClickFood3 : MonoBehaviour {
                 switch(G_Signal_Food.Instance.nFood3_Idx)
                 {
                     case 0:
-                        ImgFood3Pice.sprite = (Sprite)Resources.Load("1_food/apple");
+                        ImgFood3Pice.sprite = (Sprite)Resources.Load("1_food/apple", typeof(Sprite));
                     break;
                     case 1:
-                        ImgFood3Pice.sprite = (Sprite)Resources.Load("1_food/banana");
+                        ImgFood3Pice.sprite = (Sprite)Resources.Load("1_food/banana", typeof(Sprite));
                     break;
                     case 2:
-                        ImgFood3Pice.sprite = (Sprite)Resources.Load("1_food/blueberry");
+                        ImgFood3Pice.sprite = (Sprite)Resources.Load("1_food/blueberry", typeof(Sprite));
                     break;
                     case 3:
-                        ImgFood3Pice.sprite = (Sprite)Resources.Load("1_food/strawberry");
+                        ImgFood3Pice.sprite = (Sprite)Resources.Load("1_food/strawberry", typeof(Sprite));
                     break;
                 }
 

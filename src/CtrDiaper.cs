@@ -56,6 +56,8 @@ public class CtrDiaper : MonoBehaviour {
 		PointRight.gameObject.active = false;
 		ImgBack.gameObject.active = false;
 		ImgDiaperDump.gameObject.active = false;
+		// The diaper point goes back under ImgBack's (0, 30) from wherever the last round dragged it.
+		PointDown.transform.position = new Vector3(0, 0);
 
 		// Clears any press or pick left from the previous scene so it is not read as a fresh click.
 		G_Signal_Common.Instance.nMosueState = 0;

@@ -161,8 +161,8 @@ public class CtrPlayDoll : MonoBehaviour
 		
         gameObject.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("4_bed/doll_0003");
 		
-		// This offset uses the previous star's scale, because the new scale is picked afterwards;
-		// OnMouseDrag picks the scale first.
+		// The new star's scale is picked first, as OnMouseDrag does, so the offset fits its size.
+		fEffectScale = MakeEffectScale();
 		wp.y -= 140.0f * fEffectScale;
 		
 		nAniIndex++;
@@ -170,8 +170,6 @@ public class CtrPlayDoll : MonoBehaviour
 		if ( nAniIndex >= nEffectMax ) {
 			nAniIndex = 0;
 		}
-
-		fEffectScale = MakeEffectScale();
 		
 		Ani_Effect[ nAniIndex ].gameObject.GetComponent<Transform>().localScale = new Vector3( fEffectScale, fEffectScale, 1.0f );
 		

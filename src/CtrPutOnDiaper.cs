@@ -35,6 +35,11 @@ public class CtrPutOnDiaper : MonoBehaviour {
 		AniUp.gameObject.active = false;
 		AniLeft.gameObject.active = false;
 		AniRight.gameObject.active = false;
+		// A new round starts with the diaper to carry shown, its scaler back on (which resets the
+		// scale), and the fastened diaper hidden.
+		ImgDiaper.gameObject.active = true;
+		ImgDiaper.GetComponent<ImgScaleConverter>().enabled = true;
+		ImgRealDiaper.gameObject.active = false;
 	}
 
 	// Update is called once per frame

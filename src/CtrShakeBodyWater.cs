@@ -167,13 +167,13 @@ public class CtrShakeBodyWater : MonoBehaviour {
             }
 
 
-			// When shaking stops, the timers are reset so the hold and fade below count from that
-			// moment.
+			// When shaking stops, the timers of held splashes are reset so the hold and fade below
+			// count from that moment; splashes still flying out or growing keep their own.
 			if(G_Signal_Data.Instance.eBabyState != G_Signal_Data.BABY_STATE.SHAKE) // 흔들고 있는 상테가 아닐 경우
 			{
 				for(int a = 0; a < nMaxCount; ++a)
 				{
-					if(tWaterCtr[a].bEnable == true)
+					if(tWaterCtr[a].bEnable == true && tWaterCtr[a].nStep == 2)
 					{
 						tWaterCtr[a].dtMakeTime = System.DateTime.Now;
 					}

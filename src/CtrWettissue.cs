@@ -32,6 +32,8 @@ public class CtrWettissue : MonoBehaviour {
 	protected void Reset() {
 		// The position is reset here as well, so the slide-in starts off screen even on re-enable.
 		ImgBox.transform.position = new Vector3(260, -320, 0);
+		// A finished run hid the box, so it is shown again.
+		ImgBox.gameObject.active = true;
 		ImgWettissue.gameObject.active = false;
 		ImgGarbage.gameObject.active = false;
 		dtCtrTime = System.DateTime.Now;

@@ -58,10 +58,11 @@ public sealed class G_SaveCtr {
 	// 바이너리 파일로 만들어 준다!
 	public static void BinarySerialize<T>(T t, string filePath)
 	{
-		FileStream fl = new FileStream(filePath, FileMode.Create);
-		BinaryFormatter formatter = new BinaryFormatter();
-		formatter.Serialize(fl, t);
-		fl.Close();
+		using(FileStream fl = new FileStream(filePath, FileMode.Create))
+		{
+			BinaryFormatter formatter = new BinaryFormatter();
+			formatter.Serialize(fl, t);
+		}
 	}
 	
 	// 디시리얼라이즈!
@@ -70,10 +71,11 @@ public sealed class G_SaveCtr {
 	{
 		BinaryFormatter formatter = new BinaryFormatter();
 		formatter.Binder = new SaveDataBinder();
-		FileStream fl = new FileStream(filePath, FileMode.Open);
-		T t = (T)formatter.Deserialize(fl);
-		fl.Close();
-		return t;
+		using(FileStream fl = new FileStream(filePath, FileMode.Open))
+		{
+			T t = (T)formatter.Deserialize(fl);
+			return t;
+		}
 	}
 
 	[System.Serializable]

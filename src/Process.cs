@@ -87,6 +87,7 @@ public class Process : MonoBehaviour {
 				{
 					goPayment.active = true;
 					goBackBT.active = false;
+					OpenPopup();
 	
 					eStepPage = STEP_PAGE.PAYMENT;
 				}

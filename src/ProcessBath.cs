@@ -94,7 +94,6 @@ public class ProcessBath : MonoBehaviour
 		ImgChgBathWater.gameObject.SetActive( false );		// 변경되는 욕조물을 비활성화..
 		ImgSelSalt.gameObject.SetActive( false );			// 선택된 입욕제를 비활성화..
 		nSelSalt					= -1;					// 선택된 입욕제를 무효화..
-		nNowBath					= -1;					// 현재 욕조물 상태..
 
 		Audio_ShowerWater.Stop();							// 샤워 물소리를 멈춘다.
 
@@ -130,8 +129,9 @@ public class ProcessBath : MonoBehaviour
 		Init();
 
 		// Set after Init so no slide starts when the scene is enabled; Init itself does not touch
-		// this value.
+		// these values, so a play change keeps the tub's colour for the next salt.
 		nChangeSaltBoxStep	= -1;					// 입욕제 상자와 교체 무효화..
+		nNowBath					= -1;					// 현재 욕조물 상태..
 	}
 
     /// <summary>

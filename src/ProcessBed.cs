@@ -673,10 +673,10 @@ public class ProcessBed : MonoBehaviour {
 			go_Clock_Hour.transform.rotation = Quaternion.Euler(0, 0, 90);
 
 			Ani_DreamBubble.gameObject.SetActive(false);
-			// nPlayDream is set at 2000 ms, before this 10000 ms check runs, so it is a valid
-			// index here; with a much longer frame stall the index would still be -1 and this
-			// would throw.
-			Ani_Dream[nPlayDream].gameObject.SetActive(false);
+			// nPlayDream is set at 2000 ms; a frame stall from under 1000 ms to 10000 ms leaves it
+			// at -1, with no dream shown to hide.
+			if(nPlayDream != -1)
+				Ani_Dream[nPlayDream].gameObject.SetActive(false);
 			nPlayDream = -1;
 			G_Signal_Common.Instance.nBabySpecialCtr = 0;
 			G_Signal_Bed.Instance.nSubStep = 0;

@@ -167,7 +167,7 @@ public class ProcessFood : MonoBehaviour
                 }
                 // Level n picks sprite "_000n", for example "apple_0002" at level 2.
                 strImgPath += G_Signal_Food.Instance.nFood3_EatLevel.ToString();
-                ImgFood3.sprite = (Sprite)Resources.Load(strImgPath);
+                ImgFood3.sprite = (Sprite)Resources.Load(strImgPath, typeof(Sprite));
             }
             // Remembering the level makes this block run only when a bite changes it.
             nBeforeEatLevel = G_Signal_Food.Instance.nFood3_EatLevel;

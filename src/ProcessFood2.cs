@@ -69,7 +69,7 @@ public class ProcessFood2 : MonoBehaviour
         ImgSelCereal.sprite = Resources.Load<Sprite>( strImgPath );
 
         ImgSelCereal.transform.position = G_Signal_Common.Instance.vTmPos;
-        ImgSelCereal.transform.rotation = new Quaternion( 0, 0, 0, 0 );
+        ImgSelCereal.transform.rotation = Quaternion.Euler( 0, 0, 0 );
      
         nPiceDestCount = 0;
     }

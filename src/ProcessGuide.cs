@@ -254,9 +254,9 @@ public class ProcessGuide : MonoBehaviour
 			}
 			else if (tImgCtr.vTarget.x < tImgCtr.vStart.x)
 			{
-				// fX is already negative when the target is to the left, so subtracting it moves
-				// the image right, away from the target.
-				tImgCtr.vNow.x = tImgCtr.vStart.x - fX;
+				// fX is already negative when the target is to the left, so adding it moves the
+				// image left, toward the target.
+				tImgCtr.vNow.x = tImgCtr.vStart.x + fX;
 			}
 			else
 			{
@@ -269,7 +269,7 @@ public class ProcessGuide : MonoBehaviour
 			}
 			else if (tImgCtr.vTarget.y < tImgCtr.vStart.y)
 			{
-				tImgCtr.vNow.y = tImgCtr.vStart.y - fY;
+				tImgCtr.vNow.y = tImgCtr.vStart.y + fY;
 			}
 			else
 			{

@@ -138,7 +138,7 @@ public class ProcessRoot : MonoBehaviour
                 {
                     strImgPath = strImgPath + "0" + nImgNumber.ToString();
                 }
-                btBabyState[nIdx].GetComponent<Image>().sprite = (Sprite)Resources.Load(strImgPath);                                
+                btBabyState[nIdx].GetComponent<Image>().sprite = (Sprite)Resources.Load(strImgPath, typeof(Sprite));                                
                 TypeByState_Before[nIdx] = G_Signal_Data.Instance.TypeByState[nIdx];
             }
         }
@@ -227,7 +227,7 @@ public class ProcessRoot : MonoBehaviour
                     RectTransform rtGoHospital = goMakeHospitalSign.GetComponent<RectTransform>();
                     rtGoHospital.sizeDelta = new Vector2(151f, 115f);
                     rtGoHospital.transform.position = new Vector3(60f, 153f);
-                    goMakeHospitalSign.GetComponent<Image>().sprite = (Sprite)Resources.Load("8_hospital/hospital_bubble");
+                    goMakeHospitalSign.GetComponent<Image>().sprite = (Sprite)Resources.Load("8_hospital/hospital_bubble", typeof(Sprite));
                     // The collider matches the 151 x 115 visual size so the whole bubble is
                     // clickable.
                     goMakeHospitalSign.GetComponent<BoxCollider2D>().size = new Vector2(151f, 115f);

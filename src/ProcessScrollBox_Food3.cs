@@ -32,8 +32,8 @@ public class ProcessScrollBox_Food3 : MonoBehaviour
             for ( int i=0; i<MAX_ITEM; i++)
             {
                 // Snaps to the first item whose left boundary, half an item (89) past its centre,
-                // is at or left of the current x. If x is below every boundary, nothing snaps.
-                if ( ( fFirstCenterX - (( i * fItemWidth) + 89 ) ) <= vPos.x )
+                // is at or left of the current x. If x is below every boundary, the last item snaps.
+                if ( ( fFirstCenterX - (( i * fItemWidth) + 89 ) ) <= vPos.x || i == MAX_ITEM - 1 )
                 {
                     vPos.x = fFirstCenterX - ( i * fItemWidth );
                     G_Signal_Food.Instance.nFood3_Idx = i;

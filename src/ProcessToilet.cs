@@ -41,7 +41,7 @@ public class ProcessToilet : MonoBehaviour
 		Reset();
 	}
 
-	void OnEable()
+	void OnEnable()
 	{
 		Reset();
 	}

@@ -48,7 +48,8 @@ public class SelectGame : MonoBehaviour
 		nStep = 0;
 
         Audio_Door.Stop();
-		
+		// Start runs only once, so a later visit shows the doors and hides the rooms here.
+		Start();
 	}
 
 	// Update is called once per frame

@@ -224,8 +224,18 @@ public class BathTests : Scene
         Host.Tap(goSaltBT);
         Host.Frames(50);
         Assert.Equal(327f, scBath.go_GroupSaltBox.transform.position.x);
-        foreach (var (salt, colour, water) in new[] { (2, 2, "bath_red"), (0, 4, "bath_pink") })
+        foreach (var (salt, colour, water) in new[] { (2, 2, "bath_red"), (0, 4, "bath_pink"), (1, -1, "bath_normal") })
         {
+            if (colour == -1)
+            {
+                Assert.Equal("baby_pink", Get<string>(baby, "strColorPathName"));
+                Assert.Equal(1, Data.TypeByState[1]);
+                // A play change keeps the tub's colour: a blue salt in the pink water leaves it plain.
+                Host.Tap(goToothBT);
+                Host.Frames(50);
+                Host.Tap(goSaltBT);
+                Host.Frames(50);
+            }
             Host.Mouse(goSalts[salt], "OnMouseDown", new Vector3(327, -47));
             Host.Frame();
             Assert.True(scBath.ImgSelSalt.gameObject.activeSelf);
@@ -240,10 +250,8 @@ public class BathTests : Scene
             Assert.Equal(water, scBath.ImgBathWater.sprite.name);
             Assert.Equal(1, Get<int>(scBath, "nSubStep"));
         }
-        Assert.Equal("baby_pink", Get<string>(baby, "strColorPathName"));
-        Assert.Equal(1, Data.TypeByState[1]);
-        Data.nBabyColor = -1;
+        Data.nBabyColor = 4;
         Assert.True(G_SaveCtr.Instance.Load());
-        Assert.Equal(4, Data.nBabyColor);
+        Assert.Equal(-1, Data.nBabyColor);
     }
 }

@@ -133,6 +133,10 @@ public class DiaperTests : Scene
         Host.Frames(40);
         Assert.False(scSelect.gameObject.activeSelf);
         Assert.False(scSelect.spFadeInOut.enabled);
+        // A later visit to the select screen shows the doors again, with the rooms hidden.
+        scSelect.gameObject.SetActive(true);
+        Assert.True(goDoorDiaper.activeSelf && goDoorToilet.activeSelf);
+        Assert.False(scSelect.goGameToilet.activeSelf);
     }
 
     [Fact]
@@ -202,6 +206,14 @@ public class DiaperTests : Scene
         Host.Run(2100);
         Assert.Equal(1, Application.nLoadedLevel);
         Assert.True(GoogleMobileAds.Api.InterstitialAd.nShown > shown);
+
+        // Another round: each group starts as new when it is shown again.
+        foreach (var go in new[] { scDiaper.goGroupDiaper, goBox.transform.parent.gameObject, scPutOn.goGroupPutOnDiaper }) go.SetActive(true);
+        Assert.Equal(Vector3.zero, scDiaper.PointDown.transform.position);
+        Assert.True(goBox.activeSelf);
+        Assert.True(scPutOn.ImgDiaper.gameObject.activeSelf);
+        Assert.Equal(Vector3.one, scPutOn.ImgDiaper.transform.localScale);
+        Assert.False(scPutOn.ImgRealDiaper.gameObject.activeSelf);
     }
 
     [Fact]

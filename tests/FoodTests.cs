@@ -312,6 +312,10 @@ public class FoodTests : Scene
         Host.Drag(goCells[3], new Vector3(goCells[3].transform.position.x - 40f, 0));
         Assert.Equal(3, G_Signal_Food.Instance.nFood3_Idx);
         Assert.Equal(267f - 3 * 178f, goScrollBox.transform.localPosition.x);
+        // Dragged past the last fruit, the box snaps back to it.
+        goScrollBox.transform.localPosition = new Vector3(267f - 3 * 178f - 100f, 0);
+        Host.Drag(goCells[3], new Vector3(goCells[3].transform.position.x - 40f, 0));
+        Assert.Equal(267f - 3 * 178f, goScrollBox.transform.localPosition.x);
         Assert.Equal(3, Data.tItem[(int)G_ItemDef.TYPE.FOOD].nCount[3]);
         Assert.False(scFood.goGameFood3.activeSelf);
 

@@ -146,10 +146,13 @@ public class LottoTests : Scene
         {
             if (!goPayment.activeSelf) return true;
             Assert.False(scLotto.BT_Back.gameObject.activeSelf);
+            // The board under the payment screen takes no touch.
+            Assert.False(goMachine.GetComponent<BoxCollider2D>().enabled);
             return false;
         }, 5000);
         Host.Frame();
         Assert.True(scLotto.BT_Back.gameObject.activeSelf);
+        Assert.True(goMachine.GetComponent<BoxCollider2D>().enabled);
 
         Host.Tap(goCoinBT);
         Host.Frames(2);
