@@ -23,6 +23,7 @@ public class CtrBelly : MonoBehaviour {
     void OnEnable()
     {
         nStep = 0;
+        nCount = 0;
         bBanding = false;
     }
 
@@ -98,8 +99,6 @@ public class CtrBelly : MonoBehaviour {
                     goLastRedpoint = MakeRedPoint();
                     dtCtrTime = System.DateTime.Now;
                     nCount++;
-                    // nCount is not reset in OnEnable, so it carries over if the belly is
-                    // re-enabled.
                     if(5 <= nCount)
                     {
                         nStep = 2;

@@ -23,6 +23,8 @@ public class CtrFever : MonoBehaviour
 		nBeforeHaed = -1;
 		// Cleared here as well so a stale signal from a previous round cannot end the fever early.
 		G_Signal_Hospital.Instance.bEndFever = false;
+		// The spot shows again at full alpha after an earlier round faded it out.
+		GetComponent<UnityEngine.UI.Image>().color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
 		
 		bBanding = false;
 	}

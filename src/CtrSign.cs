@@ -13,8 +13,8 @@ public class CtrSign : MonoBehaviour
 
     protected int nSignPosIdx;
     /// <summary>
-    /// vSign holds the drawn positions and vRealSign keeps the raw copies used to re-offset the
-    /// line when the chart moves.
+    /// vSign holds the drawn positions and vRealSign keeps copies relative to the chart's y, used to
+    /// re-offset the line when the chart moves.
     /// </summary>
     protected Vector3[] vSign = new Vector3[1000];
     protected Vector3[] vRealSign = new Vector3[1000];
@@ -40,6 +40,9 @@ public class CtrSign : MonoBehaviour
         G_Signal_Hospital.Instance.bStartSign = false;
         fBeforeChartY = goChart.transform.position.y;
 
+        // The pen of an earlier signature goes before a new one is made.
+        if (goPen != null)
+            DestroyObject(goPen);
         goPen = new GameObject("Pen");
         goPen.AddComponent<RectTransform>();
         goPen.AddComponent<Canvas>();
@@ -88,7 +91,7 @@ public class CtrSign : MonoBehaviour
             if (nSignPosIdx < 1000)
             {
                 vSign[nSignPosIdx] = new Vector3(vSignPos.x, vSignPos.y, -1);
-                vRealSign[nSignPosIdx] = new Vector3(vSignPos.x, vSignPos.y, -1);
+                vRealSign[nSignPosIdx] = new Vector3(vSignPos.x, vSignPos.y - goChart.transform.position.y, -1);
                 lineRenderer.positionCount = nSignPosIdx + 1;
                 lineRenderer.SetPositions(vSign);
                 nSignPosIdx++;

@@ -63,6 +63,7 @@ public class CtrSyrine : MonoBehaviour {
 		for(int i=0; i<6; i++) {
 			nTmColor[i] = i;
 		}
+		nMaxColor = 6;
 		
 		//Syrine Bottle 생성
 		for(int i=0; i<3; i++) {

@@ -94,6 +94,8 @@ public class CtrXray_Hurt : MonoBehaviour
     {
         // Clears any stale overlap so a fresh X-ray pass has to touch the marker again.
         G_Signal_Hospital.Instance.bHurtTrigger = false;
+        // The first enable comes before Start adds the Image, and Start colours it red.
+        if (GetComponent<UnityEngine.UI.Image>() != null)
         if (!bSecondPresc)
         {
             GetComponent<UnityEngine.UI.Image>().color = Color.red;

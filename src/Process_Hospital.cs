@@ -53,6 +53,9 @@ public class Process_Hospital : MonoBehaviour {
     {
         G_Signal_Data.Instance.BabyAvatar[0] = BabyAvatar[0];
         G_Signal_Data.Instance.BabyAvatar[1] = BabyAvatar[1];
+        // Both ways out are cleared, so one leave is not taken twice in a frame.
+        nProcessGame = -1;
+        G_Signal_Hospital.Instance.bOutGame = false;
 
         // Scene 1 is the main level. An ad is shown on leaving.
         Application.LoadLevel(1);

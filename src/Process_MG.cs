@@ -26,8 +26,8 @@ public class Process_MG : MonoBehaviour {
     /// </summary>
     public Image[] ImgGroup_Bitten = new Image[11];
     /// <summary>
-    /// Indexed in step with the first five ImgGroup_Bitten entries; an entry stays zero if that
-    /// bitten was not enabled when Start ran.
+    /// Indexed in step with the first five ImgGroup_Bitten entries; Start keeps all five, so a
+    /// bitten picked on a replay has its place too.
     /// </summary>
     protected Vector2[] vecStdPosBitten = new Vector2[5];
     public CtrChart scCtrChart;
@@ -57,12 +57,9 @@ public class Process_MG : MonoBehaviour {
         //각각의 bitten들의 기준좌표를 저장한다.
         for(int i=0; i < 5; i ++)
         {
-            // Start runs after the first OnEnable, so this reads the bEnable flags set by that
-            // random pick; only those positions are saved.
-            if( ImgGroup_Bitten[i].GetComponent<CtrBitten>().bEnable)
-            {
-                vecStdPosBitten[i] = ImgGroup_Bitten[i].transform.position;
-            }
+            // Start runs once, before any head tracking has moved a bitten, so every position is
+            // saved, not only those the first random pick enabled.
+            vecStdPosBitten[i] = ImgGroup_Bitten[i].transform.position;
         }
 	}
 
@@ -150,8 +147,8 @@ public class Process_MG : MonoBehaviour {
             {
                 if (ImgGroup_Bitten[i].GetComponent<CtrBitten>().bEnable)
                 {
-                    // X takes fY and Y takes fX, so head state 2 shifts by 10 on X and state 1 by
-                    // -9 on Y.
+                    // X takes fY and Y takes fX, so head state 1 shifts by -9 on X and state 2 by
+                    // 10 on Y, as ProcessBaby.SetHeadNodePos moves the eyes.
                     ImgGroup_Bitten[i].transform.position = new Vector2(vecStdPosBitten[i].x + fY, vecStdPosBitten[i].y + fX);
                 }
             }

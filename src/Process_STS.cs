@@ -59,8 +59,8 @@ public class Process_STS : MonoBehaviour
 	
 	void OnEnable()
 	{
-		// Re-enabling the object restarts at NONE, which builds a new belly and stethoscope on the
-		// next Update.
+		// Re-enabling the object restarts at NONE, which replaces the belly and builds a new
+		// stethoscope on the next Update.
 		eStep = STEP.NONE;
 		nSubStep = 0;
 
@@ -336,6 +336,9 @@ public class Process_STS : MonoBehaviour
 			{
 				// Runs for a single frame: everything is built once and the step moves to CHECK
 				// straight away.
+				// The belly of an earlier run goes before a new one is made.
+				if(goBelly != null)
+					DestroyObject(goBelly);
 				goBelly = new GameObject("Belly");
 				goBelly.AddComponent<CtrBelly>();
 				goBelly.AddComponent<BoxCollider2D>();

@@ -140,6 +140,10 @@ public class HospitalTests : Hospital
         Assert.True(goPad == null);
         Until(() => goPresc.activeSelf, 4000);
         Assert.Equal(0, Get<int>(goPresc.GetComponentInChildren<Process_Prescription>(), "nRootGameType"));
+        // The spot shown again for another round is at full colour.
+        goFever.SetActive(false);
+        goFever.SetActive(true);
+        Assert.Equal(1f, goFever.GetComponent<Image>().color.a);
     }
 
     Process_STS scSTS;
@@ -194,6 +198,22 @@ public class HospitalTests : Hospital
         Until(() => goPresc.activeSelf, 4000);
         Assert.Equal(1, Get<int>(goPresc.GetComponentInChildren<Process_Prescription>(), "nRootGameType"));
         Assert.True(scChart.goSubImg[7].activeSelf);
+    }
+
+    [Fact]
+    public void ABellyHeardAgainPulsesFiveTimesAgain()
+    {
+        var goBelly = Make("Belly", null, typeof(BoxCollider2D), typeof(CtrBelly));
+        var goSTS = Make("STS", null, typeof(BoxCollider2D));
+        goSTS.tag = "STS";
+        for (int n = 0; n < 2; n++)
+        {
+            goBelly.SetActive(true);
+            Host.Trigger("Enter", goSTS, goBelly);
+            var pulses = new System.Collections.Generic.HashSet<GameObject>();
+            Until(() => { pulses.UnionWith(goBelly.GetComponentsInChildren<CtrRedPoint>().Select(c => c.gameObject)); return !goBelly.activeSelf; }, 6000);
+            Assert.Equal(5, pulses.Count);
+        }
     }
 
     Process_MG scMG;
@@ -256,6 +276,30 @@ public class HospitalTests : Hospital
         Assert.Equal(2, Get<int>(goPresc.GetComponentInChildren<Process_Prescription>(), "nRootGameType"));
     }
 
+    [Fact]
+    public void ABiteGamePlayedAgainTracksTheHeadFromEachBitesOwnPlace()
+    {
+        Room(Bites);
+        Host.Mouse(goMenu[2], "OnMouseDown", Vector3.zero);
+        Host.Frame();
+        // The game's Start, in the next frame, finds the bites where they are now.
+        var placed = scMG.ImgGroup_Bitten.Select(i => i.transform.position).ToArray();
+        Host.Frame();
+        var first = scMG.ImgGroup_Bitten.Select(i => i.GetComponent<CtrBitten>().bEnable).ToArray();
+        // Played again until a bite the first pick left out comes up among the five that follow the head.
+        for (int n = 0; n < 100 && !Enumerable.Range(0, 5).Any(i => !first[i] && scMG.ImgGroup_Bitten[i].GetComponent<CtrBitten>().bEnable); n++)
+        {
+            scMG.gameObject.SetActive(false);
+            scMG.gameObject.SetActive(true);
+        }
+        Host.Mouse(baby.gameObject, "OnMouseDown", new Vector3(-300, 0));
+        Host.Frames(3);
+        Assert.Equal(1, Common.nHeadState);
+        for (int i = 0; i < 5; i++)
+            if (scMG.ImgGroup_Bitten[i].GetComponent<CtrBitten>().bEnable)
+                Assert.Equal(new Vector3(placed[i].x - 9, placed[i].y), scMG.ImgGroup_Bitten[i].transform.position);
+    }
+
     Process_X_Ray scXray;
 
     void Xray(GameObject[] groups)
@@ -315,9 +359,5 @@ public class HospitalTests : Hospital
         int[] place = { -1, 0, 1, 2, 0, 1, 3 };
         Assert.Equal(place[goHurt.GetComponent<CtrXray_Hurt>().GetHurtPos()], Get<int>(scPresc, "nBandagePos"));
         Assert.True(goHurt.GetComponent<CtrXray_Hurt>().bSecondPresc);
-        // The hurt is made with AddComponent, whose OnEnable runs before its Start adds the Image;
-        // the engine logs that and goes on, as here.
-        Assert.Single(Host.Errors);
-        Host.Errors.RemoveAll(e => e.Contains("CtrXray_Hurt.OnEnable"));
     }
 }

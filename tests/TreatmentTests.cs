@@ -49,10 +49,14 @@ public class TreatmentTests : Hospital
         Assert.True(goBand == null);
         Assert.Equal(goBelly.transform, Named("ResultBand").transform.parent);
 
-        Host.Run(900);
+        Until(() => goSign.activeSelf, 2000);
         Assert.True(scChart.goSubImg[10].activeSelf);
-        Assert.True(goSign.activeSelf);
+        // Signed while the chart still rises: the line rises with the chart.
+        float fChartY = scChart.transform.position.y;
+        Assert.True(fChartY < -200f);
         Sign(10);
+        Host.Run(900);
+        Assert.InRange(Get<Vector3[]>(goSign.GetComponent<CtrSign>(), "vSign")[0].y, -130f - fChartY, -100f - fChartY);
         Assert.False(G_Signal_Hospital.Instance.bEndSign);
         Sign(12);
         Assert.True(G_Signal_Hospital.Instance.bEndSign);
@@ -146,6 +150,15 @@ public class TreatmentTests : Hospital
         Host.Run(5000);
         Assert.Equal(new Vector3(-300, -100), Named("Pill_01").transform.position);
         Assert.Equal(new Vector3(-200, -100), Named("Pill_02").transform.position);
+    }
+
+    [Fact]
+    public void AShotShownAgainGivesItsThreeBottlesDifferentColours()
+    {
+        var goShot = Treatment<CtrSyrine>("CtrSyringe");
+        for (int n = 0; n < 2; n++) { goShot.SetActive(false); goShot.SetActive(true); }
+        var colours = Host.Objects.Where(o => o.name == "Bottle_Color").Skip(6).Select(o => o.GetComponent<Image>().sprite.name);
+        Assert.Equal(3, colours.Distinct().Count());
     }
 
     [Fact]
