@@ -78,7 +78,7 @@ public class ActionScent : MonoBehaviour
 
     protected void ProcessActive()
     {
-        TimeSpan tmGap = ((TimeSpan)(DateTime.Now - dtCtrTime));
+        TimeSpan tmGap = DateTime.Now - dtCtrTime;
         float    fTime = (float)tmGap.TotalMilliseconds;
 
         // Clamping to 4000 keeps the scale at 1 and the alpha at 0 at the end.
@@ -150,7 +150,7 @@ public class ActionScent : MonoBehaviour
                     bFirst = false;
                 }
     
-                TimeSpan tmGap = ((TimeSpan)(DateTime.Now - dtDelayTime));
+                TimeSpan tmGap = DateTime.Now - dtDelayTime;
                 if ( tmGap.TotalMilliseconds >= nDelay )
                 {
                     nDelay = UnityEngine.Random.Range( 500, 2000 );

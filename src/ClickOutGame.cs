@@ -21,7 +21,7 @@ public class ClickOutGame : MonoBehaviour
             // single press never exits.
             TimeSpan timeDif = DateTime.Now - dExitClickTime;
             dExitClickTime = DateTime.Now;
-            if (timeDif.TotalMilliseconds <= (double)1000)
+            if (timeDif.TotalMilliseconds <= 1000)
             {
                 G_Signal_Hospital.Instance.bOutGame = true;
             }

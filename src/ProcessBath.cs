@@ -708,7 +708,7 @@ public class ProcessBath : MonoBehaviour
 							nSubStep					= 5;																		// 이빨 닦기 좌우로..
 						}
 
-						float		fScale		= 2.0f - (float)( fPoor / 500.0f );			// 1.0 ~ 2.0 변화
+						float		fScale		= 2.0f - fPoor / 500.0f;			// 1.0 ~ 2.0 변화
 
 						go_ToothAndTapaste.transform.localScale			= new Vector3( fScale, fScale, 1.0f );
 					}
@@ -1218,7 +1218,7 @@ public class ProcessBath : MonoBehaviour
 		{
 			// A foam or drop image still fully white counts as left on the body; after shaking
 			// they become transparent and untagged, so the next check finds none.
-			if( (Color)img.color == Color.white )
+			if( img.color == Color.white )
 			{
 				bNoSetBackSoapFoam			= true;
 				break;
@@ -1230,7 +1230,7 @@ public class ProcessBath : MonoBehaviour
 		UnityEngine.UI.Image[]	imgDropWater	= go_GropBodyWater.GetComponentsInChildren< Image >();		// 몸에 맺힌 물방울이 있는가?..
 		foreach( Image img in imgDropWater )
 		{
-			if( (Color)img.color == Color.white )
+			if( img.color == Color.white )
 			{
 				bNoSetBackDropWater			= true;
 				break;

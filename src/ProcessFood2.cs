@@ -243,7 +243,7 @@ public class ProcessFood2 : MonoBehaviour
                     break;
                 case 1:
                 {
-                    TimeSpan tmGap = ((TimeSpan)(DateTime.Now - dtCtrTime));             
+                    TimeSpan tmGap = DateTime.Now - dtCtrTime;             
                     if ( tmGap.TotalMilliseconds >= 200 )
                     {                                                                                    
                         MakeCerealPice();
@@ -265,7 +265,7 @@ public class ProcessFood2 : MonoBehaviour
                 bStepExitFlag = true;
             }
 
-            TimeSpan tmGap = ((TimeSpan)(DateTime.Now - dtCtrTime));                          
+            TimeSpan tmGap = DateTime.Now - dtCtrTime;                          
             if ( tmGap.TotalMilliseconds >= 5000 )
             {
                 foreach ( Image tImg in imgList )
@@ -338,7 +338,7 @@ public class ProcessFood2 : MonoBehaviour
             }
             case 1:
             {
-                TimeSpan tmGap = ((TimeSpan)(DateTime.Now - dtCtrTime));                          
+                TimeSpan tmGap = DateTime.Now - dtCtrTime;                          
                 // Height grows linearly with time: at 200 ms it is 152 * 0.5 = 76.
                 float fHigh = ((152f) * ((float)tmGap.TotalMilliseconds / 400.0f)); 
                 if ( fHigh >= 152f )
@@ -359,7 +359,7 @@ public class ProcessFood2 : MonoBehaviour
             }                                    
             case 2 :    
             {
-                TimeSpan tmGap = ((TimeSpan)(DateTime.Now - dtCtrTime));                          
+                TimeSpan tmGap = DateTime.Now - dtCtrTime;                          
                 if ( tmGap.TotalMilliseconds >= 600 )
                 {
                     dtCtrTime = DateTime.Now;
@@ -426,7 +426,7 @@ public class ProcessFood2 : MonoBehaviour
             }
             break;
             case 1:
-                TimeSpan tmGap = ((TimeSpan)(DateTime.Now - dtCtrTime));                          
+                TimeSpan tmGap = DateTime.Now - dtCtrTime;                          
                 if ( tmGap.TotalMilliseconds >= 200 )
                 {
                     string strImgPath = "1_food/";
@@ -519,7 +519,7 @@ public class ProcessFood2 : MonoBehaviour
     /// </summary>
     protected void ProcessGoRoot()
     {
-        TimeSpan tmGap = ((TimeSpan)(DateTime.Now - dtCtrTime));
+        TimeSpan tmGap = DateTime.Now - dtCtrTime;
         if ( tmGap.TotalMilliseconds >= 4000 )
         {
             goBowl.SetActive (false); 

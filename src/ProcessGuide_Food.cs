@@ -52,7 +52,7 @@ public class ProcessGuide_Food : MonoBehaviour
     /// </summary>
     protected void ProcessDelay()
     {
-    	TimeSpan tmGap = ((TimeSpan)(DateTime.Now - dtDelay));        
+    	TimeSpan tmGap = DateTime.Now - dtDelay;        
 		if ( tmGap.TotalMilliseconds >= 4000 ) 	
 		{
 			dtDelay = DateTime.Now;

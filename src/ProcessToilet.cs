@@ -357,7 +357,7 @@ public class ProcessToilet : MonoBehaviour
 					dtCtrTime = DateTime.Now;
 
 					ImgTissue.transform.position = goDungPoint.transform.position;
-					vSpinCenter = (Vector2)ImgTissue.transform.position;
+					vSpinCenter = ImgTissue.transform.position;
 					goTissueGroup.GetComponentInChildren<Image>().GetComponent<BoxCollider2D>().enabled = false;
 
 					nStep = 1;
