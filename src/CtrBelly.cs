@@ -117,7 +117,7 @@ public class CtrBelly : MonoBehaviour {
                 if( false == bBanding)
                 if (true == G_Function.Instance.CheckTimeOver(dtCtrTime, 800))
                 {
-                    GameObject go = MakeRedPoint_Small();
+                    MakeRedPoint_Small();
                     dtCtrTime = System.DateTime.Now;
                 }
                 break;

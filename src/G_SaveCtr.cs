@@ -73,8 +73,7 @@ public sealed class G_SaveCtr {
 		formatter.Binder = new SaveDataBinder();
 		using(FileStream fl = new FileStream(filePath, FileMode.Open))
 		{
-			T t = (T)formatter.Deserialize(fl);
-			return t;
+			return (T)formatter.Deserialize(fl);
 		}
 	}
 
@@ -157,8 +156,7 @@ public sealed class G_SaveCtr {
 			
 			G_Signal_Data.Instance.BabyAvatar = BinaryDeserialize<int[]>(t_FilePath + "Avatar.df");
 			
-			stCoinInfo tEtc = new stCoinInfo();
-			tEtc = BinaryDeserialize<stCoinInfo>(t_FilePath + "EtcData.df");
+			stCoinInfo tEtc = BinaryDeserialize<stCoinInfo>(t_FilePath + "EtcData.df");
 			G_Signal_Data.Instance.bInfinityMode = tEtc.bInfinityMode;
 			G_Signal_Data.Instance.nCoin = tEtc.nCoin;
 			
