@@ -9,8 +9,8 @@ public class CtrBroken : MonoBehaviour {
 	protected int nStep;
 	protected DateTime dtCtrTime;
 
-	protected GameObject[] goBonePice = new GameObject[3];
-	protected GameObject[] goBoneTarget = new GameObject[3];
+	protected GameObject[] goBonePice = new GameObject[(int)BONE_PICE.COUNT];
+	protected GameObject[] goBoneTarget = new GameObject[(int)BONE_PICE.COUNT];
 
 	protected enum BONE_PICE{
 		COUNT = 3,
@@ -30,12 +30,12 @@ public class CtrBroken : MonoBehaviour {
 	/// </summary>
 	protected void MakeBonePice(){
 		int nTotalPice = (int)BONE_PICE.COUNT;
-		int[] nPmpos = new int[3]{ 0, 1, 2 };
-		Vector3[] vStdPos = new Vector3[3];
+		int[] nPmpos = new int[(int)BONE_PICE.COUNT]{ 0, 1, 2 };
+		Vector3[] vStdPos = new Vector3[(int)BONE_PICE.COUNT];
 		vStdPos [0] = new Vector3 (-200f, -150f,0f);
 		vStdPos [1] = new Vector3 (0f, -150f,0f);
 		vStdPos [2] = new Vector3 (200f, -150f,0f);
-		Vector3[] vTargetPos = new Vector3[3];
+		Vector3[] vTargetPos = new Vector3[(int)BONE_PICE.COUNT];
 		vTargetPos [0] = new Vector3 (-135f, 75f, 0f);
 		vTargetPos [1] = new Vector3 (4f, 75f, 0f);
 		vTargetPos [2] = new Vector3 (135f, 75f, 0f);

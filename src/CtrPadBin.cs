@@ -21,8 +21,8 @@ public class CtrPadBin : MonoBehaviour
 	
 	void OnEnable()
 	{
-		// Starts off screen, matching ClosePos, so OpenBin slides it in without a jump.
-		transform.position = new Vector3(500.0f, -130.0f);
+		// Starts off screen at ClosePos, so OpenBin slides it in without a jump.
+		transform.position = ClosePos;
 		bAction = false;
 		G_Signal_Hospital.Instance.bPadBinInput = false;
 	}

@@ -11,7 +11,7 @@ public class CtrPlayDoll : MonoBehaviour
 	/// Must hold nEffectMax entries with SpriteRenderers, since the index wraps at 20 and Outtro
 	/// touches every element.
 	/// </summary>
-	public Animator[] Ani_Effect  = new Animator[20];
+	public Animator[] Ani_Effect  = new Animator[nEffectMax];
 	
 	protected const int		nEffectMax = 20;
 	protected Vector3 		vecBeforePos;

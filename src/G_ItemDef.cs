@@ -67,11 +67,11 @@ public class G_ItemDef {
 	public int nTotalSomoRate;
 	public int nTotalFixRate;
 
-	public G_ItemDef.ItemData[] tItemSomo = new G_ItemDef.ItemData[20];
-	public G_ItemDef.ItemData[] tItemFix = new G_ItemDef.ItemData[17];
+	public G_ItemDef.ItemData[] tItemSomo = new G_ItemDef.ItemData[nTotalSomo];
+	public G_ItemDef.ItemData[] tItemFix = new G_ItemDef.ItemData[nTotalFix];
 
-	public int[] nHatPrice = new int[8];
-	public int[] nAccPrice = new int[9];
+	public int[] nHatPrice = new int[(int)G_ItemDef.TYPE_BY_MAX.HAT];
+	public int[] nAccPrice = new int[(int)G_ItemDef.TYPE_BY_MAX.ACC];
 
 	// Init
 	private G_ItemDef()
@@ -90,7 +90,7 @@ public class G_ItemDef {
 	public void Load()
 	{
 		// 착용중인 아이템은 등장하지 못하게 함
-		for(int idx = 0 ; idx < 8 ; ++idx)
+		for(int idx = 0 ; idx < (int)G_ItemDef.TYPE_BY_MAX.HAT ; ++idx)
 		{
 			if(G_Signal_Data.Instance.tItem[(int)G_ItemDef.TYPE.HAT].nCount[idx] == 1)
 			{
@@ -103,7 +103,7 @@ public class G_ItemDef {
 				}
 			}
 		}
-		for(int idx = 0 ; idx < 9 ; ++idx)
+		for(int idx = 0 ; idx < (int)G_ItemDef.TYPE_BY_MAX.ACC ; ++idx)
 		{
 			if(G_Signal_Data.Instance.tItem[(int)G_ItemDef.TYPE.ACC].nCount[idx] == 1)
 			{
@@ -268,10 +268,9 @@ public class G_ItemDef {
 		AddItem(ref this.tItemSomo[14],	G_ItemDef.TYPE.TPASTE,	2,	2,		"2_bath/tpaste_green_a",					new Vector2(68f, 150f));
 		AddItem(ref this.tItemSomo[15],	G_ItemDef.TYPE.TPASTE,	3,	2,		"2_bath/tpaste_pink_a",						new Vector2(68f, 150f));
 		AddItem(ref this.tItemSomo[16],	G_ItemDef.TYPE.TPASTE,	4,	2,		"2_bath/tpaste_purple_a",					new Vector2(68f, 150f));
-		// nTotalFix is 17, so the rainbow paste fills somo slot 17. Its weight of 1 makes it half
-		// as likely as the other pastes. The somo total ends at 35: 8 food, 8 cereal, 8 blanket
-		// and 11 paste.
-		AddItem(ref this.tItemSomo[nTotalFix],	G_ItemDef.TYPE.TPASTE,	5,	1,		"2_bath/tpaste_rainbow_a",					new Vector2(68f, 150f));
+		// The rainbow paste fills somo slot 17. Its weight of 1 makes it half as likely as the
+		// other pastes. The somo total ends at 35: 8 food, 8 cereal, 8 blanket and 11 paste.
+		AddItem(ref this.tItemSomo[17],	G_ItemDef.TYPE.TPASTE,	5,	1,		"2_bath/tpaste_rainbow_a",					new Vector2(68f, 150f));
 	}
 
 	/// <summary>

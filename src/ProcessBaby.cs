@@ -53,7 +53,7 @@ public class ProcessBaby : MonoBehaviour
 	protected AudioSource[] Audio_VeryBad = new AudioSource[2];
 	protected AudioSource[] Audio_Shit = new AudioSource[2];
 
-	public int[] BeforeBabyAvatar = new int[2];
+	public int[] BeforeBabyAvatar = new int[(int)G_Signal_Data.BABY_AVATAR.MAX];
 
 
 
@@ -68,7 +68,7 @@ public class ProcessBaby : MonoBehaviour
 
 		// -1 never equals a stored avatar id that is 0 or more, so the first CheckBabyAvatar
 		// applies both slots.
-		for( int ctr = 0 ; ctr < 2 ; ctr++){
+		for( int ctr = 0 ; ctr < (int)G_Signal_Data.BABY_AVATAR.MAX ; ctr++){
 			BeforeBabyAvatar[ctr] = -1;
 			
 		}
@@ -1488,7 +1488,7 @@ public class ProcessBaby : MonoBehaviour
 	/// </summary>
 	protected void CheckBabyAvatar()
 	{
-		for( int ctr = 0 ; ctr < 2 ; ctr++){
+		for( int ctr = 0 ; ctr < (int)G_Signal_Data.BABY_AVATAR.MAX ; ctr++){
 			if( G_Signal_Data.Instance.BabyAvatar[ctr] != BeforeBabyAvatar[ctr]){
 				GameObject GO;
 				string pathBabyAvatar = "5_cloth/";

@@ -14,7 +14,7 @@ public class ProcessBed : MonoBehaviour {
 
 	public Image Img_LightSwitch;
 	public SpriteRenderer sp_BlackBG;
-	public GameObject[] BlanketItem = new GameObject[5];
+	public GameObject[] BlanketItem = new GameObject[(int)G_Signal_Bed.BED_COUNT.BLANKET_COUNT];
 	public Button BT_Blanket;
 	
 	public Canvas cvs_SelectBox;

@@ -14,7 +14,7 @@ public class Process_Hospital : MonoBehaviour {
     protected int nProcessGame;
 	public GameObject[]	goGameGroup = new GameObject[4];
 
-	protected int[]	BabyAvatar = new int[2];
+	protected int[]	BabyAvatar = new int[(int)G_Signal_Data.BABY_AVATAR.MAX];
 
 	// Use this for initialization
 	void Start () {
