@@ -18,6 +18,6 @@ public class ClickPayBT : MonoBehaviour
 
     void OnMouseUp()
     {
-        IAP_Manager.Instance.BuyOpenIceCream(nAddCoin);
+        IAP_Manager.Instance.BuyCoin(nAddCoin);
     }
 }

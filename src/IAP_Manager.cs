@@ -52,7 +52,7 @@ public class IAP_Manager : IStoreListener
     }
 
     //-----------------------------------------------------------------------------------
-    public void BuyOpenIceCream(int _nAddCoin)
+    public void BuyCoin(int _nAddCoin)
     {
         nAddCoin = _nAddCoin;
         BuyProductID(kProductIDConsumable_Infinity);
