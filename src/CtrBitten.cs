@@ -168,10 +168,10 @@ public class CtrBitten : MonoBehaviour
                     // ms from that moment.
                     if (G_Signal_Hospital.Instance.bActionOintment == true && tmOintment != null)
                     {
-                        float vec;
-                        vec = G_Function.Instance.ScaleObj(dtCtrTime, 0.3f, 1.5f, 300);
-                        tmOintment.transform.localScale = new Vector3(vec, vec, 1);
-                        if (vec >= 1.5f)
+                        float fScale;
+                        fScale = G_Function.Instance.ScaleObj(dtCtrTime, 0.3f, 1.5f, 300);
+                        tmOintment.transform.localScale = new Vector3(fScale, fScale, 1);
+                        if (fScale >= 1.5f)
                         {
                             G_Signal_Hospital.Instance.nViewOintment++;
                             nStep = 5;

@@ -142,9 +142,9 @@ public class CtrSyrine : MonoBehaviour {
 				fAlpha = G_Function.Instance.ScaleObj(dtCtrTime,1.0f,0.0f,500);
 				for(int i=0; i<3; i++) {
 					if(i != nSel) {
-						UnityEngine.UI.Image[] goImages = goBottleGroup[i].GetComponentsInChildren<UnityEngine.UI.Image>();
-						for(int j=0; j<goImages.Length; j++) {
-							goImages[j].color = new Color(1.0f, 1.0f, 1.0f, fAlpha);
+						UnityEngine.UI.Image[] imgBottle = goBottleGroup[i].GetComponentsInChildren<UnityEngine.UI.Image>();
+						for(int j=0; j<imgBottle.Length; j++) {
+							imgBottle[j].color = new Color(1.0f, 1.0f, 1.0f, fAlpha);
 						}
 					}
 				}
@@ -263,9 +263,9 @@ public class CtrSyrine : MonoBehaviour {
 			//╣╘└╟╕п
 			case 8:
 				float fTmAlpha2 = G_Function.Instance.ScaleObj(dtCtrTime,1.0f,0.0f,500);
-				UnityEngine.UI.Image[] goImages2 = goBottleGroup[nSel].GetComponentsInChildren<UnityEngine.UI.Image>();
-				for(int i=0; i<goImages2.Length; i++) {
-					goImages2[i].color = new Color(1.0f, 1.0f, 1.0f, fTmAlpha2);
+				UnityEngine.UI.Image[] imgSelBottle = goBottleGroup[nSel].GetComponentsInChildren<UnityEngine.UI.Image>();
+				for(int i=0; i<imgSelBottle.Length; i++) {
+					imgSelBottle[i].color = new Color(1.0f, 1.0f, 1.0f, fTmAlpha2);
 				}
 				
 				//╣╘└╟ыО╟╨
@@ -337,9 +337,9 @@ public class CtrSyrine : MonoBehaviour {
 			//▒ю└☆эющІ ╣╘└╟╕п
 			case 14:
 				float fTmAlpha = G_Function.Instance.ScaleObj(dtCtrTime,1.0f,0.0f,700);
-				UnityEngine.UI.Image[] goImages4 = goSyrineGroup.GetComponentsInChildren<UnityEngine.UI.Image>();
-				for(int i=0; i<goImages4.Length; i++) {
-					goImages4[i].color = new Color(1.0f, 1.0f, 1.0f, fTmAlpha);
+				UnityEngine.UI.Image[] imgSyrine = goSyrineGroup.GetComponentsInChildren<UnityEngine.UI.Image>();
+				for(int i=0; i<imgSyrine.Length; i++) {
+					imgSyrine[i].color = new Color(1.0f, 1.0f, 1.0f, fTmAlpha);
 				}
 				//0иҘ▓╬
 				if(fTmAlpha <= 0.0f) {

@@ -1490,15 +1490,15 @@ public class ProcessBaby : MonoBehaviour
 	{
 		for( int ctr = 0 ; ctr < (int)G_Signal_Data.BABY_AVATAR.MAX ; ctr++){
 			if( G_Signal_Data.Instance.BabyAvatar[ctr] != BeforeBabyAvatar[ctr]){
-				GameObject GO;
+				GameObject goAvatar;
 				string pathBabyAvatar = "5_cloth/";
 				switch( ctr){
 				case 0 :
-					GO = go_Hat;
+					goAvatar = go_Hat;
 					pathBabyAvatar = pathBabyAvatar + "hat_" ;
 					break;
 				case 1 :
-					GO = go_Acc;
+					goAvatar = go_Acc;
 					pathBabyAvatar = pathBabyAvatar + "acc_" ;
 					break;
 				default :
@@ -1508,10 +1508,10 @@ public class ProcessBaby : MonoBehaviour
 				
 				
 				if( G_Signal_Data.Instance.BabyAvatar[ctr] == 0 ){
-					GO.active = false ;
+					goAvatar.active = false ;
 				}
 				else{
-					GO.active = true ;
+					goAvatar.active = true ;
 					if( G_Signal_Data.Instance.BabyAvatar[ctr] >= 10){
 						pathBabyAvatar = pathBabyAvatar + "00" + G_Signal_Data.Instance.BabyAvatar[ctr].ToString();
 					}
@@ -1519,7 +1519,7 @@ public class ProcessBaby : MonoBehaviour
 						pathBabyAvatar = pathBabyAvatar + "000" + G_Signal_Data.Instance.BabyAvatar[ctr].ToString();
 					}
 
-					GO.GetComponent<Image>().sprite = Resources.Load<Sprite>( pathBabyAvatar ) ;
+					goAvatar.GetComponent<Image>().sprite = Resources.Load<Sprite>( pathBabyAvatar ) ;
 				}
 				
 				// The id is recorded even when the object is hidden, so switching back to 0 is not

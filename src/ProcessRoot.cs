@@ -93,10 +93,10 @@ public class ProcessRoot : MonoBehaviour
         {
             // Time since the previous Escape press; the first press compares against the default
             // DateTime, so it never exits.
-            TimeSpan dtDifference = DateTime.Now - dExitClickTime;
+            TimeSpan tsDifference = DateTime.Now - dExitClickTime;
             dExitClickTime = DateTime.Now;
             // Two presses within one second go to scene 0.
-            if(1000 >= dtDifference.TotalMilliseconds)
+            if(1000 >= tsDifference.TotalMilliseconds)
                 Application.LoadLevel(0);
         }
     }

@@ -371,11 +371,11 @@ public class ProcessToilet : MonoBehaviour
 				{
 					case 0:
 						TimeSpan ts = (DateTime.Now - dtCtrTime);
-						float ftmOld = (float)(ts.TotalMilliseconds / (400)) * Mathf.PI;
+						float fTmRadian = (float)(ts.TotalMilliseconds / (400)) * Mathf.PI;
 
 						Vector3 vTmPosA = new Vector3();
-						vTmPosA.x = -10.0f * Mathf.Cos(ftmOld) + vSpinCenter.x;
-						vTmPosA.y = 10.0f * Mathf.Sin(ftmOld) + vSpinCenter.y;
+						vTmPosA.x = -10.0f * Mathf.Cos(fTmRadian) + vSpinCenter.x;
+						vTmPosA.y = 10.0f * Mathf.Sin(fTmRadian) + vSpinCenter.y;
 						ImgTissue.transform.localPosition = vTmPosA;
 
 						if (ts.TotalMilliseconds >= 400)
@@ -386,11 +386,11 @@ public class ProcessToilet : MonoBehaviour
 
 					case 1:
 						TimeSpan tsb = (DateTime.Now - dtCtrTime);
-						float ftmOldb = (float)((tsb.TotalMilliseconds - 400) / (400)) * Mathf.PI;
+						float fTmRadianB = (float)((tsb.TotalMilliseconds - 400) / (400)) * Mathf.PI;
 
 						Vector3 vTmPosAb = new Vector3();
-						vTmPosAb.x = 10.0f * Mathf.Cos(ftmOldb) + vSpinCenter.x;
-						vTmPosAb.y = -10.0f * Mathf.Sin(ftmOldb) + vSpinCenter.y;
+						vTmPosAb.x = 10.0f * Mathf.Cos(fTmRadianB) + vSpinCenter.x;
+						vTmPosAb.y = -10.0f * Mathf.Sin(fTmRadianB) + vSpinCenter.y;
 						ImgTissue.transform.localPosition = vTmPosAb;
 
 						if ((tsb.TotalMilliseconds - 400) >= 400)

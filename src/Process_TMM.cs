@@ -267,13 +267,13 @@ public class Process_TMM : MonoBehaviour {
 				goSelectBox.active = true;
 				goSelectBox.transform.position = new Vector3 (550f, 0f);
 
-				Image[] goSubSelect = goSelectBox.GetComponentsInChildren<Image> ();
+				Image[] imgSubSelect = goSelectBox.GetComponentsInChildren<Image> ();
 				string strImageName = "8_hospital/pad_000";
 				// Index 0 is skipped because GetComponentsInChildren also returns the box's own
 				// Image; child i gets sprite "pad_000" + i + "a", e.g. pad_0001a.
-				for (int i = 1; i < goSubSelect.Length; i++) {					
-					goSubSelect [i].sprite = Resources.Load<Sprite> (strImageName + i.ToString () + "a");
-					goSubSelect [i].GetComponent<RectTransform> ().sizeDelta = new Vector2 (144f, 53f);
+				for (int i = 1; i < imgSubSelect.Length; i++) {					
+					imgSubSelect [i].sprite = Resources.Load<Sprite> (strImageName + i.ToString () + "a");
+					imgSubSelect [i].GetComponent<RectTransform> ().sizeDelta = new Vector2 (144f, 53f);
 				}
 
 				dtCtrTime = System.DateTime.Now;
