@@ -248,14 +248,10 @@ public class ProcessGuide : MonoBehaviour
 			float fX = (tImgCtr.vTarget.x - tImgCtr.vStart.x) * (float)(tsDiff.TotalMilliseconds / nTime);
 			float fY = (tImgCtr.vTarget.y - tImgCtr.vStart.y) * (float)(tsDiff.TotalMilliseconds / nTime);
 
-			if (tImgCtr.vTarget.x > tImgCtr.vStart.x)
-			{
-				tImgCtr.vNow.x = tImgCtr.vStart.x + fX;
-			}
-			else if (tImgCtr.vTarget.x < tImgCtr.vStart.x)
+			if (tImgCtr.vTarget.x != tImgCtr.vStart.x)
 			{
 				// fX is already negative when the target is to the left, so adding it moves the
-				// image left, toward the target.
+				// image toward the target on either side.
 				tImgCtr.vNow.x = tImgCtr.vStart.x + fX;
 			}
 			else
@@ -263,11 +259,7 @@ public class ProcessGuide : MonoBehaviour
 				tImgCtr.vNow.x = tImgCtr.vTarget.x;
 			}
 
-			if (tImgCtr.vTarget.y > tImgCtr.vStart.y)
-			{
-				tImgCtr.vNow.y = tImgCtr.vStart.y + fY;
-			}
-			else if (tImgCtr.vTarget.y < tImgCtr.vStart.y)
+			if (tImgCtr.vTarget.y != tImgCtr.vStart.y)
 			{
 				tImgCtr.vNow.y = tImgCtr.vStart.y + fY;
 			}
